@@ -1,0 +1,7 @@
+[System.Serializable]
+public class DialogueObject  {
+
+    public string characterID;
+    public string text;
+    public string format;
+}

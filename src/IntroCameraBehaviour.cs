@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class IntroCameraBehaviour : MonoBehaviour {
+
+    //This Camera is used for Cutscenes
+
+    [HideInInspector]
+    public bool animationComplete = false;
+
+	void Start () {
+        AudioController.Play("Ambience_Opening");
+        Vector3 finalPosition = this.transform.position;
+
+        float ar = GUIUtils.GetAspectRatio();
+
+        if (ar > 1.6f)
+        {
+            finalPosition.x += 5.0f;
+        }
+
+
+        this.transform.position = finalPosition;
+
+        Vector3[] path = iTweenPath.GetPath("Camera Path");
+
+        path[0] = finalPosition;
+
+        iTween.MoveTo(gameObject, iTween.Hash(
+            "path", path,
+            "delay", 0.5f,
+            "time", 8,
+            "easetype", iTween.EaseType.easeInOutSine,
+            "looptype", iTween.LoopType.none
+            ));
+        
+	}
+}

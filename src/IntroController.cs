@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections;
+
+public class IntroController : MonoBehaviour {
+    public tk2dSlicedSprite FadeBackground;
+    private float inputDelayTimer = 11.0f;
+
+    public IntroController() {
+    }
+
+    private void Start() {
+        StartCoroutine(FadeOut());
+    }
+
+    private void Update() {
+        if (inputDelayTimer > 0f) {
+            inputDelayTimer -= Time.deltaTime;
+            if (inputDelayTimer <= 0f) {
+                LoadNextScene();
+            }
+        }
+    }
+
+    private void LoadNextScene() {
+        LoadSceneUtility.Instance.SetSceneToLoad("MainMenu");
+    }
+
+    private IEnumerator FadeOut() {
+        FadeBackground.color = new Color(1f, 1f, 1f, Mathf.Lerp(1f, 0f, Time.deltaTime));
+        while (FadeBackground.color.a > 0f) {
+            float v = Mathf.Lerp(FadeBackground.color.a, 0f, Time.deltaTime);
+            FadeBackground.color = new Color(1f, 1f, 1f, v);
+            yield return null;
+        }
+    }
+}

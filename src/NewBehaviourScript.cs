@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class NewBehaviourScript : Achievement 
+{
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

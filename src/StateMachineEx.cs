@@ -1,0 +1,25 @@
+/*
+ * Gives subclasses a typed view of the base machine's state, casting currentState to T on read and
+ * storing it as object on write.
+ */
+using UnityEngine;
+
+public abstract class StateMachineEx<T> : StateMachineEx
+{
+	protected StateMachineEx()
+	{
+	}
+
+	public new T activeState
+	{				
+		get
+		{
+			return (T) base.currentState;
+		}
+		
+		set
+		{
+			base.currentState = value as object;
+		}
+	}
+}
