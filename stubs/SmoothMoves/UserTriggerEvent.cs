@@ -1,0 +1,8 @@
+// Stand-in for SmoothMoves.UserTriggerEvent (SmoothMoves bone animation, not available here).
+namespace SmoothMoves
+{
+    public class UserTriggerEvent
+    {
+        public string tag;
+    }
+}
