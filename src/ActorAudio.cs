@@ -39,7 +39,7 @@ public class ActorAudio : MonoBehaviour {
 
 	private void Footstep(UserTriggerEvent triggerEvent){
 		if(actorBehaviour.boneAnimation.renderer.isVisible && triggerEvent.tag == "SFX_Footstep"){
-			if(actorBehaviour.actorData.chapter == Chapter.A){
+			if(actorBehaviour.actorData.chapter == Chapter.ChapterOne){
 				//cobble stone
 				if(transform.position.y > 70){
 					AudioController.Play("Footstep");

@@ -173,7 +173,7 @@ public class GUIController : StateMachineBehaviourEx
             return true;
         }else if((GUIStates)currentState == GUIStates.RoomInfo){
             
-            if((StateMachineBehaviourEx.GUIStates)roomInfo.currentState != StateMachineBehaviourEx.GUIStates.Shown){
+            if((GUIRoomInfoStates)roomInfo.currentState != GUIRoomInfoStates.Idle){
                 return false;
             }
             
@@ -689,7 +689,7 @@ public class GUIController : StateMachineBehaviourEx
         }
     }
 
-    void ShowingroomInfo_ExitState(){
+    void ShowingRoomInfo_ExitState(){
         
     }
     
@@ -1119,7 +1119,7 @@ public class GUIController : StateMachineBehaviourEx
         currentState = GUIStates.Default;
     }
     
-    void HidingDialogu_Update(){
+    void HidingDialogue_Update(){
         gameCamera.BlockInput();
     }
     

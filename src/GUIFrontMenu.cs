@@ -270,7 +270,7 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		}
 		if(MintInput.GetTouchBack())
 		{
-			if(optionsMenu.currentState == GUIOptionMenuStates.ShowingMenuHome)
+			if((GUIOptionsStates)optionsMenu.currentState == GUIOptionsStates.Active)
 			{
 				_exitOptionsMenu = true;
 			}

@@ -74,7 +74,7 @@ public class GUIHireList : GUIList
                 continue;
             }
 
-            if (actor.currentState != ActorBehaviour.ActorStates.Idle)
+            if ((ActorStates)actor.currentState != ActorStates.Idle)
             {
                 continue;
             }

@@ -92,7 +92,7 @@ public class GUIMintInfoList : GUIList
 			//Check to see if this entry should go into the list
 			Room room = _buildingController.rooms[i];
 
-			if(room.roomFunctionType != RoomFunctionType.Worker)
+			if(room.roomFunctionType != RoomFunctionType.Process)
 			{
 				continue;
 			}

@@ -97,12 +97,12 @@ public class GUIOnSite : StateMachineBehaviourEx
             return;
         }
 
-        if (currentState == GUIOnSiteStates.Active && frontMenu.currentState == GUIFrontMenuStates.Idle)
+        if (currentState == GUIOnSiteStates.Active && (GUIMainMenuStates)frontMenu.currentState == GUIMainMenuStates.MainMenu)
         {
             ConfirmGPSUse.ShowPopup("Check Location?", "Will you allow us to use your current location (GPS) to check if you are at the Tower of London?", gameObject);
 
         }
-        else if (currentState == GUIOnSiteStates.Active && frontMenu.currentState == GUIFrontMenuStates.ProfileActive) //on site clicked while profile menu is open
+        else if (currentState == GUIOnSiteStates.Active && (GUIMainMenuStates)frontMenu.currentState == GUIMainMenuStates.Profile) //on site clicked while profile menu is open
         {
             ConfirmGPSUse.ShowPopup("Check Location?", "Will you allow us to use your current location (GPS) to check if you are at the Tower of London?", gameObject);
         }

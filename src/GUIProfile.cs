@@ -152,7 +152,7 @@ public class GUIProfile : StateMachineBehaviourEx
             _exitCreation = true;
             return true;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             finalName = textNameInput;
             if (!ValidateTextInput())
@@ -173,7 +173,7 @@ public class GUIProfile : StateMachineBehaviourEx
             _exitCreation = true;
             return;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             finalName = string.Empty;
             textNameInput = "Enter Name";
@@ -326,7 +326,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[0].transform.position;
             spriteID = avatarSprites[0].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[0].transform.position;
             spriteID = avatarSprites[0].spriteId;
@@ -341,7 +341,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[1].transform.position;
             spriteID = avatarSprites[1].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[1].transform.position;
             spriteID = avatarSprites[1].spriteId;
@@ -356,7 +356,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[2].transform.position;
             spriteID = avatarSprites[2].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[2].transform.position;
             spriteID = avatarSprites[2].spriteId;
@@ -371,7 +371,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[3].transform.position;
             spriteID = avatarSprites[3].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[3].transform.position;
             spriteID = avatarSprites[3].spriteId;
@@ -386,7 +386,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[4].transform.position;
             spriteID = avatarSprites[4].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[4].transform.position;
             spriteID = avatarSprites[4].spriteId;
@@ -401,7 +401,7 @@ public class GUIProfile : StateMachineBehaviourEx
             selection.transform.position = avatarSprites[5].transform.position;
             spriteID = avatarSprites[5].spriteId;
         }
-        if (currentState == GUIProfileStates.ProfileCreationInputActive)
+        if ((GUIProfileStates)currentState == GUIProfileStates.TextInput)
         {
             selection.transform.position = avatarSprites[5].transform.position;
             spriteID = avatarSprites[5].spriteId;

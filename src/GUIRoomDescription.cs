@@ -45,7 +45,7 @@ public class GUIRoomDescription : MonoBehaviour
 		this.descriptionText.text = this._room.roomData.roomInfoDescription;
 		this.descriptionText.Commit();
 
-		if (this._room.roomFunctionType == RoomFunctionType.Production)
+		if (this._room.roomFunctionType == RoomFunctionType.Process)
 		{
 			baseEfficiencyText.transform.parent.gameObject.SetActive(true);
 			currentEfficiencyText.transform.parent.gameObject.SetActive(true);

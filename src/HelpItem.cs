@@ -59,7 +59,7 @@ public class HelpItem : MonoBehaviour {
         sprite.color = startColour;
         while (t < 1.0f)
         { 
-            if((guiController.currentState == GUIController.GUIState.Normal && defaultStateOnly
+            if(((GUIStates)guiController.currentState == GUIStates.Default && defaultStateOnly
                 ) || !defaultStateOnly)
             {
                 sprite.color = Color.Lerp(startColour, endColour, 
@@ -90,7 +90,7 @@ public class HelpItem : MonoBehaviour {
         text.Commit();
         while (t < 1.0f)
         {
-            if ((guiController.currentState == GUIController.GUIState.Normal && defaultStateOnly
+            if (((GUIStates)guiController.currentState == GUIStates.Default && defaultStateOnly
                 ) || !defaultStateOnly)
             {
                 text.color = Color.Lerp(startColour, endColour,

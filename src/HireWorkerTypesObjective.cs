@@ -31,9 +31,9 @@ public class HireWorkerTypesObjective : Objective {
 				continue;
 			}
 			
-			if (aActor.currentState == ActorState.Default) {
+			if ((ActorStates)aActor.currentState == ActorStates.Idle) {
 				continue;
-			} else if (aActor.currentState == ActorState.Fired) {
+			} else if ((ActorStates)aActor.currentState == ActorStates.Despawned) {
 				continue;
 			}
 			

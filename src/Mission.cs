@@ -169,7 +169,7 @@ public class Mission : MonoBehaviour {
 					break;
 					
 				case ObjectiveState.Active:
-					
+					if (IsPaused) break; // the completion popup shows one objective at a time
 					string notificationText = objective.GetNotificationText();
 					if (notificationText != null) {
 						_guiController.ShowNotification(notificationText);

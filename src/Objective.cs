@@ -39,15 +39,25 @@ public class Objective: ScriptableObject {
 		return "Complete the objective to proceed."; // Override
 	}
 	
+	public virtual string GetPrimaryText() {
+		return shortText;
+	}
+	
+	// r, g, b in 0-255: green once complete, amber while active
+	public virtual Color GetColour() {
+		return state == ObjectiveState.ReadyToCollect ? new Color(60f, 180f, 75f) : new Color(245f, 170f, 30f);
+	}
+	
+	public virtual Color GetTextColour() {
+		return Color.white;
+	}
+	
+	public virtual string GetIconSpriteID() {
+		return objectiveType.ToString();
+	}
+	
 	public bool CheckActivatable() {
 		bool activatable = true;
-		for (int i = 0; i < objectivesToSpawn.Length; i++) {
-			Objective spawnObjective = objectivesToSpawn[i];
-			if (spawnObjective.state == ObjectiveState.Inactive ||
-			   (spawnObjective.state == ObjectiveState.ReadyToActivate)) {
-				activatable = false;
-			}
-		}
 		return activatable;
 	}
 	
@@ -64,32 +74,4 @@ public class Objective: ScriptableObject {
 	}
 	#endregion
 	
-}
-
-public enum ObjectiveState
-{
-	Inactive,
-	ReadyToActivate,
-	Active,
-	ReadyToCollect,
-	ReadyToSpawn,
-	Finalised
-}
-
-public enum ObjectiveType
-{
-	Tutorial,
-	HireWorkers,
-	HireWorkerTypes,
-	FireWorkers,
-	BuildRoomTypes,
-	FindObjects,
-	FindActor,
-	MintCoins,
-	Trade,
-	RepairRoom,
-	ReachEfficiency,
-	BuildRoomAtLocation,
-	BuildSeveralRooms,
-	ClearMint
 }

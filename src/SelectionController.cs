@@ -197,8 +197,8 @@ public class SelectionController : MonoBehaviour {
                 AudioController.Play("Click_Down");
             }
 
-            if (_gameCameraBehaviour.currentState != GameCameraBehaviour.CameraState.MintView ||
-                _guiController.currentState != GUIController.GUIState.Normal)
+            if ((GameCameraStates)_gameCameraBehaviour.currentState != GameCameraStates.Idle ||
+                (GUIStates)_guiController.currentState != GUIStates.Default)
             {
                 didSelectBuilding = false;
                 didSelectMissingItem = false;
@@ -213,8 +213,8 @@ public class SelectionController : MonoBehaviour {
                 AudioController.Play("Click_Down");
             }
 
-            if (_gameCameraBehaviour.currentState != GameCameraBehaviour.CameraState.MintView ||
-                _guiController.currentState != GUIController.GUIState.Normal)
+            if ((GameCameraStates)_gameCameraBehaviour.currentState != GameCameraStates.Idle ||
+                (GUIStates)_guiController.currentState != GUIStates.Default)
             {
                 didSelectRoom = false;
             }
@@ -237,8 +237,8 @@ public class SelectionController : MonoBehaviour {
             }
 
             if (selectedActor != null && selectedActor.enabled && didSelectActor &&
-                _gameCameraBehaviour.currentState == GameCameraBehaviour.CameraState.RoomView &&
-                _guiController.currentState == GUIController.GUIState.RoomInfo)
+                (GameCameraStates)_gameCameraBehaviour.currentState == GameCameraStates.ViewingRoom &&
+                (GUIStates)_guiController.currentState == GUIStates.RoomInfo)
             {
                 ActorBehaviour actor = selectedActor.GetComponent<ActorBehaviour>();
                 Room focusedRoom = _gameCameraBehaviour.focusedRoom.GetComponent<Room>();
@@ -305,12 +305,12 @@ public class SelectionController : MonoBehaviour {
     public bool ActorSelectableFromRoomView(SelectableActor selectedActor)
     {
         
-        if ((_gameCameraBehaviour.currentState != GameCameraBehaviour.CameraState.MintView &&
-            _gameCameraBehaviour.currentState != GameCameraBehaviour.CameraState.RoomView) ||
-            (_guiController.currentState != GUIController.GUIState.Normal &&
-            _guiController.currentState != GUIController.GUIState.RoomInfo ||
-            (_guiController.currentState == GUIController.GUIState.RoomInfo &&
-            _guiController.roomInfo.currentState != RoomInfoUI.UIState.ManageRoom)))
+        if (((GameCameraStates)_gameCameraBehaviour.currentState != GameCameraStates.Idle &&
+            (GameCameraStates)_gameCameraBehaviour.currentState != GameCameraStates.ViewingRoom) ||
+            ((GUIStates)_guiController.currentState != GUIStates.Default &&
+            (GUIStates)_guiController.currentState != GUIStates.RoomInfo ||
+            ((GUIStates)_guiController.currentState == GUIStates.RoomInfo &&
+            (GUIRoomInfoStates)_guiController.roomInfo.currentState != GUIRoomInfoStates.Idle)))
         {
             return false;
         }

@@ -23,3 +23,14 @@ public abstract class StateMachineEx<T> : StateMachineEx
 		}
 	}
 }
+
+public class StateMachineEx
+{
+	public object currentState;
+
+	public object activeState
+	{
+		get { return currentState; }
+		set { currentState = value; }
+	}
+}
