@@ -26,7 +26,6 @@ public class GUIPauseMenu : MonoBehaviour
 	public void Hide()
 	{
 		base.transform.localPosition = _defaultPosition;
-		base.gameObject.SetActive(false);
 		this._mission.Unpause();
 	}
 

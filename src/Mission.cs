@@ -318,7 +318,7 @@ public class Mission : MonoBehaviour {
 
 			
 			Flurry.Instance.LogTimedEventStart(levelData.levelID + " Timed"); 
-			
+			foreach (HelpItem helpItem in helpItemController.itemArray) helpItem.Show(); // they fade in once the dialogue closes
 			_missionStarted = true;
 
 		}

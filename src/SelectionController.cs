@@ -261,7 +261,7 @@ public class SelectionController : MonoBehaviour {
 
             if (didSelectBuilding)
             {
-                _guiController.BuildingSelected(slot);
+                if (_guiController.BuildingSelected(slot)) _gameCameraBehaviour.BuildingSelected(slot);
                 AudioController.Play("Click_Up");
                 didSelectMissingItem = false;
                 didSelectRoom = false;
