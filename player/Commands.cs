@@ -77,7 +77,7 @@ public static class Commands
         return 0f;
     }
 
-    static IEnumerable<GameObject> Active()
+    static List<GameObject> Active()
     {
         return Host.AllObjects.Where(go => go.activeInHierarchy).ToList();
     }
@@ -163,7 +163,7 @@ public static class Commands
     // Prints what the screen shows: texts, buttons, popups, faded sprites, coins, states and objectives.
     static void Look()
     {
-        List<GameObject> active = Active().ToList();
+        List<GameObject> active = Active();
         Console.WriteLine("Scene: " + Application.loadedLevelName);
 
         List<GUIPopup> popups = active.Select(go => go.GetComponent<GUIPopup>()).Where(p => p != null).ToList();

@@ -5,12 +5,17 @@ using UnityEngine;
 
 public static class Program
 {
-	public static int Main(string[] args)
+	public static void RegisterScenes()
 	{
 		Host.RegisterScene("Intro", IntroScene.Build);
 		Host.RegisterScene("LoadingScene", LoadingScene.Build);
 		Host.RegisterScene("MainMenu", MainMenuScene.Build);
 		Host.RegisterScene("Mission01", MissionScene.Build);
+	}
+
+	public static int Main(string[] args)
+	{
+		RegisterScenes();
 
 		string start = args.Length > 0 ? args[0] : "Intro";
 		if (!Host.HasScene(start))
@@ -19,6 +24,7 @@ public static class Program
 			return 1;
 		}
 		Host.LoadScene(start);
+		Host.Step(1f / 30f);    // the first frame: scripts have started, as when the scene first shows
 
 		bool echo = Console.IsInputRedirected;
 		string line;

@@ -18,7 +18,7 @@ public class GUILevelEntry : MonoBehaviour
 	private bool isLevelComplete;
 	string time;
 
-	void Start()
+	void OnEnable() // each time the list shows: the menu re-enables every button first
 	{
 		if(!Application.CanStreamedLevelBeLoaded(levelObject.levelID) || DisableLevelOverride)
 		{

@@ -215,6 +215,7 @@ public class GUIOptionMenu : StateMachineBehaviourEx
     void PopupClosePressed()
     {
         SocialOptionPopup.HidePopup();
+        ConnectToTwitterPopup = ConnectToFacebookPopup = false;
     }
 
     #region ShowingCredits
