@@ -27,7 +27,7 @@ public class BuildSeveralRoomsObjective: Objective {
 		
 		previousBuiltCount = builtCount;
 		
-		bool allBuilt = previousBuiltCount == numberToBuild;
+		bool allBuilt = previousBuiltCount >= numberToBuild;
 		return allBuilt;
 	}
 	

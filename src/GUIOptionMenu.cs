@@ -285,6 +285,11 @@ public class GUIOptionMenu : StateMachineBehaviourEx
             currentState = GUIOptionsStates.HidingLegal;
             _exitLegal = false;
         }
+
+        if (MintInput.GetTouchBack())
+        {
+            _exitLegal = true;
+        }
     }
     #endregion Legal
     #region HidingLegal
