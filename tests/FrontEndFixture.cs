@@ -5,43 +5,6 @@ using Xunit;
 // Shared steps for the front-end tests: play the player's command lines, find objects, reach the main menu.
 public abstract class FrontEndFixture : TestEnv
 {
-	// Runs player command lines; pressing a button that is not on fails the test.
-	protected static void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			if (line.StartsWith("press "))
-				Assert.True(On(line.Substring(6)), "no button on: " + line.Substring(6));
-			Commands.Run(line);
-		}
-	}
-
-	// The object of that name, an active one first.
-	protected static GameObject Go(string name)
-	{
-		GameObject found = Host.AllObjects.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
-		Assert.True(found != null, "no object " + name);
-		return found;
-	}
-
-	protected static T Comp<T>(string name) where T : Component
-	{
-		return Go(name).GetComponent<T>();
-	}
-
-	protected static string Text(string name)
-	{
-		return Comp<tk2dTextMesh>(name).text;
-	}
-
-	// The button shows and can be pressed.
-	protected static bool On(string name)
-	{
-		GameObject go = Go(name);
-		tk2dButton button = go.GetComponent<tk2dButton>();
-		return go.activeInHierarchy && button != null && button.enabled;
-	}
-
 	protected static string State(string name)
 	{
 		return Comp<StateMachineBehaviourEx>(name).currentState.ToString();

@@ -16,41 +16,6 @@ public abstract class MissionFixture : TestEnv
 			Play("wait 1", "press DialogueContinue", "wait 1", "press DialogueSkip", "wait 2");
 	}
 
-	// Runs player command lines; pressing a button that is not on, or tapping what is not there, fails the test.
-	protected void Play(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			if (line.StartsWith("press "))
-			{
-				string name = line.Substring(6);
-				Assert.True(Host.AllObjects.Any(go => go.name == name && go.activeInHierarchy
-					&& go.GetComponent<tk2dButton>() != null && go.GetComponent<tk2dButton>().enabled), "no button on: " + name);
-			}
-			if (line.StartsWith("tap "))
-				Assert.True(Go(line.Substring(4)).activeInHierarchy, "not shown: " + line.Substring(4));
-			Commands.Run(line);
-		}
-	}
-
-	// The object of that name, an active one first.
-	protected static GameObject Go(string name)
-	{
-		GameObject found = Host.AllObjects.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
-		Assert.True(found != null, "no object " + name);
-		return found;
-	}
-
-	protected static T Comp<T>(string name) where T : Component
-	{
-		return Go(name).GetComponent<T>();
-	}
-
-	protected static string Text(string name)
-	{
-		return Comp<tk2dTextMesh>(name).text;
-	}
-
 	protected Objective Objective(string name)
 	{
 		return mission.objectives.First(o => o.name == name);

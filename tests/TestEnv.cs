@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,45 @@ public abstract class TestEnv : IDisposable
 		Host.Log = log.Add;
 		ProfileManager.Instance.ActiveProfile = null;
 		Mission.IsPaused = false;
+	}
+
+	// Runs player command lines; pressing a button that is not on, or tapping what is not shown, fails the test.
+	protected static void Play(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			if (line.StartsWith("press "))
+				Assert.True(On(line.Substring(6)), "no button on: " + line.Substring(6));
+			if (line.StartsWith("tap "))
+				Assert.True(Go(line.Substring(4)).activeInHierarchy, "not shown: " + line.Substring(4));
+			Commands.Run(line);
+		}
+	}
+
+	// The object of that name, an active one first.
+	protected static GameObject Go(string name)
+	{
+		GameObject found = Host.AllObjects.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
+		Assert.True(found != null, "no object " + name);
+		return found;
+	}
+
+	protected static T Comp<T>(string name) where T : Component
+	{
+		return Go(name).GetComponent<T>();
+	}
+
+	protected static string Text(string name)
+	{
+		return Comp<tk2dTextMesh>(name).text;
+	}
+
+	// The button shows and can be pressed.
+	protected static bool On(string name)
+	{
+		GameObject go = Go(name);
+		tk2dButton button = go.GetComponent<tk2dButton>();
+		return go.activeInHierarchy && button != null && button.enabled;
 	}
 
 	public void Dispose()
