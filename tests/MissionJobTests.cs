@@ -92,7 +92,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job14_Camera_DragWithInertiaInClampsFocusRoomAndBack()
+	public void Job14_Camera_DragWithInertiaInClampsFocusRoomBuildingAndBack()
 	{
 		Load();
 		NoObjectives();
@@ -113,6 +113,10 @@ public class MissionJobTests : MissionFixture
 		Play("press RoomClose", "wait 1");
 		Assert.Equal(GameCameraStates.Idle, (GameCameraStates)behaviour.currentState);
 		Assert.Equal(400f, camera.GetComponent<Camera>().orthographicSize, 0);
+		Play("tap Old Mint Slot 2", "wait 2");
+		Assert.Equal(GameCameraStates.ViewingBuilding, (GameCameraStates)behaviour.currentState);
+		Play("press BuildingClose", "wait 2");
+		Assert.Equal(GameCameraStates.Idle, (GameCameraStates)behaviour.currentState);
 	}
 
 	[Fact]
