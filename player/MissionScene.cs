@@ -127,6 +127,10 @@ public static partial class MissionScene
         {
             chain[i].objectivesToSpawn = i + 1 < chain.Length ? new Objective[] { chain[i + 1] } : new Objective[0];
         }
+        // Finding the stolen items brings two objectives at once, to be done in either order: Find Hubert, and the
+        // repair that the rest of the chain follows.
+        find.objectivesToSpawn = new Objective[] { person, repair };
+        person.objectivesToSpawn = new Objective[0];
         return chain;
     }
 

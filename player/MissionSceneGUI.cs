@@ -48,11 +48,13 @@ public static partial class MissionScene
 
         GUILevelCompleteInfo levelComplete = Add<GUILevelCompleteInfo>("LevelComplete", pages, 2200f, 0f, 50f);
         Transform lc = levelComplete.transform;
-        Text("LevelCompleteTitle", lc, 0f, 330f, "Episode Complete!");
+        // The summary steps 65 units a line down from the first, so thirteen lines take 780 of the screen's 800: the
+        // list starts at the top edge in the right column, and the rest stands in the left column.
+        Text("LevelCompleteTitle", lc, -400f, 330f, "Episode Complete!");
         levelComplete.coinsText = Text("LevelCompleteCoins", lc, -400f, 250f);
-        levelComplete.objectivesText = Text("LevelCompleteObjectives", lc, 100f, 250f, "Objectives");
+        levelComplete.objectivesText = Text("LevelCompleteObjectives", lc, -100f, 385f, "Objectives");
         levelComplete.coinSprite = Sprite("LevelCompleteCoin", lc, -400f, 100f);
-        GUISummaryObjectiveEntry summary = Add<GUISummaryObjectiveEntry>("Summary", Go("SummaryList", lc, 150f, 190f).transform, 0f, 0f);
+        GUISummaryObjectiveEntry summary = Add<GUISummaryObjectiveEntry>("Summary", Go("SummaryList", lc, 150f, 385f).transform, 0f, 0f);
         summary.objectiveText = Text("SummaryText", summary.transform, 0f, 0f);
         summary.tickSprite = Sprite("SummaryTick", summary.transform, 320f, 0f, "UI_Tick");
         levelComplete.defaultEntry = summary;

@@ -7,6 +7,9 @@ public static partial class MissionScene
 {
     const int ActorsLayer = 9, RoomsLayer = 10, BuildingsLayer = 11, ItemsLayer = 12;
     const float SlotWidth = 400f, FloorHeight = 300f;
+    // The street's objects stand at z 20, as the actors do, in front of the game camera even when focusing on an
+    // actor brings it to z 0.
+    const float StreetDepth = 20f;
 
     static void BuildStreet(Mission mission, Transform prefabs)
     {
@@ -49,14 +52,14 @@ public static partial class MissionScene
         }
 
         // The buildings: slots in order (divider i between slots i and i+1); the Round Tower's upper floor first.
-        Buildings buildings = Add<Buildings>("Buildings", null, 0f, 0f);
+        Buildings buildings = Add<Buildings>("Buildings", null, 0f, 0f, StreetDepth);
         BuildingAt("Old Mint", buildings.transform, 0f, new Vector2[] { new Vector2(0, 0), new Vector2(400, 0), new Vector2(800, 0), new Vector2(1200, 0) });
         BuildingAt("Counting House", buildings.transform, 1800f, new Vector2[] { new Vector2(0, 0), new Vector2(400, 0), new Vector2(800, 0), new Vector2(1200, 0) });
         Building roundTower = BuildingAt("Round Tower", buildings.transform, 3600f, new Vector2[] { new Vector2(0, FloorHeight), new Vector2(0, 0) });
         roundTower.availableRoomsOverride = new RoomData[] { warden, guard, engraving, blanking };
 
         // The gatehouse stands apart from the mint's buildings: its room is the Tower's and can't be chosen.
-        Transform street = Go("Street", null, 0f, 0f).transform;
+        Transform street = Go("Street", null, 0f, 0f, StreetDepth).transform;
         Building gatehouse = BuildingAt("Gatehouse", street, -700f, new Vector2[] { new Vector2(0, 0) });
         gatehouse.gameObject.AddComponent<ForceRoomsUnselectable>();
         RoomData gate = Room("Tower Gatehouse", "Tower Gatehouse", RoomType.GuardHouse, ActorType.Guard, 0, ResourceType.None, ResourceType.None,
@@ -86,7 +89,7 @@ public static partial class MissionScene
         }
         for (int i = 0; i < 2; i++)
         {
-            GameObject spawn = Go("Spawn " + (i + 1), street, i == 0 ? -900f : 4800f, 40f, 20f);
+            GameObject spawn = Go("Spawn " + (i + 1), street, i == 0 ? -900f : 4800f, 40f);
             spawn.tag = "Spawn";
             Box(spawn, 0f, 40f, 80f, 120f);
         }
@@ -307,7 +310,7 @@ public static partial class MissionScene
     // Help items: hints over the street that fade in and out.
     static void BuildItems(Mission mission)
     {
-        MissingItems items = Add<MissingItems>("Mission Objects", null, 0f, 0f);
+        MissingItems items = Add<MissingItems>("Mission Objects", null, 0f, 0f, StreetDepth);
         items.gameObject.layer = ItemsLayer;
         items.randomisedObjectNames = new string[] { "Stolen Ledger", "Stolen Die" };
         MissingItem die = Item(items.transform, "Stolen Die", 2300f, 30);
@@ -326,7 +329,7 @@ public static partial class MissionScene
         towerCoin.gameObject.AddComponent<CollectableItem>();
         mission.missingItemController = items;
 
-        HelpItems help = Add<HelpItems>("Help Items", null, 0f, 0f);
+        HelpItems help = Add<HelpItems>("Help Items", null, 0f, 0f, StreetDepth);
         HelpHint(help.transform, "Build Help", 600f, 420f, "Tap an empty plot to build a room.");
         HelpHint(help.transform, "Street Help", 2200f, 420f, "Labourers carry the work between the rooms.");
         mission.helpItemController = help;

@@ -33,6 +33,11 @@ public class HireWorkersObjective : Objective {
 		return secondaryText.Replace("[A]", previousHiredCount.ToString()).Replace("[B]", numberToHire.ToString());
 	}
 	
+	public override string GetDescriptionText()
+	{
+		return descriptionText;
+	}
+	
 	public override string GetNotificationText() {
 		
 		if (!_needsNotification) {

@@ -20,4 +20,9 @@ public class MintCoinsObjective : Objective {
 	{
 		return secondaryText.Replace("[A]", previousMintedCount.ToString()).Replace("[B]", coinsToMint.ToString());
 	}
+	
+	public override string GetDescriptionText()
+	{
+		return descriptionText;
+	}
 }

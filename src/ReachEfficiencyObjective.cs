@@ -21,4 +21,9 @@ public class ReachEfficiencyObjective : Objective {
 	{
 		return secondaryText.Replace("[A]", Mathf.FloorToInt(previousEfficiency).ToString()).Replace("[B]", efficiencyToReach.ToString());
 	}
+	
+	public override string GetDescriptionText()
+	{
+		return descriptionText;
+	}
 }

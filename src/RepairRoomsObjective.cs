@@ -30,6 +30,11 @@ public class RepairRoomsObjective : Objective {
 		return secondaryText.Replace("[A]", previousRepairedCount.ToString()).Replace("[B]", numberToRepair.ToString());
 	}
 	
+	public override string GetDescriptionText()
+	{
+		return descriptionText;
+	}
+	
 	public override string GetNotificationText() {
 		
 		if (!_needsNotification) {

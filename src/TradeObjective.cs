@@ -25,6 +25,11 @@ public class TradeObjective : Objective {
 		return secondaryText.Replace("[A]", previousEarnedCount.ToString()).Replace("[B]", coinsToEarn.ToString());
 	}
 	
+	public override string GetDescriptionText()
+	{
+		return descriptionText;
+	}
+	
 	public override string GetNotificationText() {
 		
 		if (!_needsNotification) {

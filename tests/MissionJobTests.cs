@@ -72,6 +72,18 @@ public class MissionJobTests : MissionFixture
 		Play("press ObjectiveEntry1Detail", "wait 1");
 		Assert.StartsWith("Open each workshop", Text("ObjectiveDetailText"));
 		Assert.Contains("Master : Not Hired.", Text("ObjectiveDetailText"));
+		Play("press DetailClose", "wait 1", "press ObjectivesClose", "wait 1");
+		StartAt("FindStolenItems");
+		Objective("FindStolenItems").state = ObjectiveState.ReadyToSpawn;
+		Play("wait 1");
+		Assert.True(Go("ObjectiveTab2").activeSelf);
+		Assert.Equal("Repaired 0/1 rooms", Text("ObjectiveText"));
+		Play("press ObjectiveTab1");
+		Assert.Equal("Hubert not found", Text("ObjectiveText"));
+		Play("press ObjectiveTab2");
+		Assert.Equal("Repaired 0/1 rooms", Text("ObjectiveText"));
+		Play("press ObjectiveInfo", "wait 1");
+		Assert.StartsWith("Workshops wear out", Text("ObjectiveDetailText"));
 	}
 
 	[Fact]
@@ -239,6 +251,8 @@ public class MissionJobTests : MissionFixture
 		Assert.NotSame(labourer, camera.focusedActor);
 		Assert.Equal(ActorType.Labourer, camera.focusedActor.actorData.actorType);
 		Assert.True(Comp<tk2dButton>("Tip").enabled);
+		Play("press CharacterClose", "wait 1", "tap Old Mint Slot 1", "wait 1");
+		Assert.Equal(GUIStates.BuildingInfo, (GUIStates)gui.currentState);
 	}
 
 	[Fact]
@@ -398,6 +412,8 @@ public class MissionJobTests : MissionFixture
 		string[] summary = Host.AllObjects.Where(go => go.name == "SummaryText").Select(go => go.GetComponent<tk2dTextMesh>().text).ToArray();
 		Assert.Equal(13, summary.Length);
 		Assert.Contains("Clear the street", summary);
+		Camera guiCamera = Comp<Camera>("GUI Camera");
+		Assert.All(Host.AllObjects.Where(go => go.name == "SummaryText"), go => Assert.InRange(guiCamera.WorldToScreenPoint(go.transform.position).y, 0f, Screen.height));
 		Assert.StartsWith("Mission01_[13]_[True]_[", ProfileManager.Instance.GetLevelProgress("Mission01"));
 		Assert.True(ProfileManager.Instance.GetAchievementComplete("CompleteEpisode01"));
 		Assert.Contains("Flurry: Mission01 Timed (timed, ended)", log);

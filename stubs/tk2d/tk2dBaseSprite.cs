@@ -1,26 +1,23 @@
 // Stand-in for 2D Toolkit's tk2dBaseSprite, tk2dSprite and tk2dSlicedSprite (2D Toolkit, not available here).
 // The art is a blank placeholder: a sprite keeps its id, colour and collection, and measures 64 x 64.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-    // Every sprite name gets a stable id, the first name asked for 0, the next 1 and so on.
-    static readonly Dictionary<string, int> spriteIdsByName = new Dictionary<string, int>();
-
     public Color color { get; set; } = Color.white;
     public int spriteId { get; set; }
     public tk2dSpriteCollectionData Collection { get; set; }
 
+    // Every sprite name gets an id worked out from the name alone (FNV-1a over its characters, kept non-negative),
+    // the same in every run, so that a saved id shows the same sprite after a restart.
     public int GetSpriteIdByName(string name)
     {
-        int id;
-        if (!spriteIdsByName.TryGetValue(name, out id))
+        uint hash = 2166136261;
+        foreach (char c in name)
         {
-            id = spriteIdsByName.Count;
-            spriteIdsByName[name] = id;
+            hash = (hash ^ c) * 16777619;
         }
-        return id;
+        return (int)(hash & 0x7fffffff);
     }
 
     // Local bounds of the placeholder quad, centred on the sprite.
