@@ -30,6 +30,13 @@ public static class Commands
             case "tap":
                 Tap(arg);
                 break;
+            case "hold":
+                int last = arg.LastIndexOf(' ');
+                if (last < 0)
+                    Console.WriteLine("hold <button> <seconds>");
+                else
+                    Hold(arg.Substring(0, last).Trim(), Number(args, args.Length - 1));
+                break;
             case "drag":
                 Drag(Number(args, 0), Number(args, 1));
                 break;
@@ -62,7 +69,7 @@ public static class Commands
             case "quit":
                 return false;
             default:
-                Console.WriteLine("unknown command: " + command + " (wait, press, tap, drag, type, enter, back, gps, look, quit)");
+                Console.WriteLine("unknown command: " + command + " (wait, press, tap, hold, drag, type, enter, back, gps, look, quit)");
                 break;
         }
         return true;
@@ -82,18 +89,44 @@ public static class Commands
         return Host.AllObjects.Where(go => go.activeInHierarchy).ToList();
     }
 
-    // Presses the active, enabled button of that name, then runs a frame.
-    static void Press(string name)
+    // The active, enabled button of that name that shows on the screen; else says why not and gives null.
+    static tk2dButton ShownButton(string name)
     {
-        tk2dButton button = Active().Where(go => go.name == name).Select(go => go.GetComponent<tk2dButton>())
-            .FirstOrDefault(b => b != null && b.enabled);
-        if (button == null)
+        List<tk2dButton> buttons = Active().Where(go => go.name == name).Select(go => go.GetComponent<tk2dButton>())
+            .Where(b => b != null && b.enabled).ToList();
+        tk2dButton button = buttons.FirstOrDefault(b => OnScreen(b.gameObject));
+        if (button == null && buttons.Count > 0)
+            Console.WriteLine(name + " is off screen");
+        else if (button == null)
         {
             bool exists = Host.AllObjects.Any(go => go.name == name && go.GetComponent<tk2dButton>() != null);
             Console.WriteLine(exists ? name + " is not active or is off" : "no button " + name);
-            return;
         }
+        return button;
+    }
+
+    // Presses the button of that name that shows on the screen, then runs a frame.
+    static void Press(string name)
+    {
+        tk2dButton button = ShownButton(name);
+        if (button == null)
+            return;
         button.Press();
+        Host.Step(Frame);
+    }
+
+    // Holds a finger down on the button of that name that shows on the screen while the game runs that long, then
+    // lifts it and runs a frame.
+    static void Hold(string name, float seconds)
+    {
+        tk2dButton button = ShownButton(name);
+        if (button == null)
+            return;
+        Vector3 point = ScreenPoint(button.gameObject);
+        point.z = 0f;
+        Input.SetMouse(point, true);
+        Host.Run(seconds);
+        Input.SetMouse(point, false);
         Host.Step(Frame);
     }
 
@@ -117,13 +150,20 @@ public static class Commands
         return camera != null ? camera.WorldToScreenPoint(world) : Vector3.zero;
     }
 
-    // Taps the screen where the object shows: down for a frame, then up for a frame.
+    // Taps the screen where the object shows (the n-th active one of that name for "<name> #n"): down for a frame,
+    // then up for a frame.
     static void Tap(string name)
     {
-        GameObject target = Active().FirstOrDefault(go => go.name == name);
+        int nth = 1;
+        int hash = name.LastIndexOf(" #", StringComparison.Ordinal);
+        if (hash >= 0 && int.TryParse(name.Substring(hash + 2), out nth))
+            name = name.Substring(0, hash).Trim();
+        else
+            nth = 1;
+        GameObject target = Active().Where(go => go.name == name).Skip(nth - 1).FirstOrDefault();
         if (target == null)
         {
-            Console.WriteLine("nothing active named " + name);
+            Console.WriteLine(nth > 1 ? "no active " + name + " #" + nth : "nothing active named " + name);
             return;
         }
         Vector3 point = ScreenPoint(target);
@@ -149,7 +189,7 @@ public static class Commands
         Host.Step(Frame);
     }
 
-    static bool OnScreen(GameObject go)
+    public static bool OnScreen(GameObject go)
     {
         Vector3 p = ScreenPoint(go);
         return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;

@@ -39,7 +39,6 @@ public static class MainMenuScene
         {
             profiles[i] = ScriptableObject.CreateInstance<Profile>();
             profiles[i].name = "Profile" + (i + 1);
-            profiles[i].Load();
         }
         Level[] levels = new Level[9];
         for (int i = 0; i < 9; i++)

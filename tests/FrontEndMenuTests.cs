@@ -56,9 +56,9 @@ public class FrontEndMenuTests : FrontEndFixture
 	public void LevelList_PositionIsKeptInTheProfileForTheNextVisit()
 	{
 		MainMenu();
-		Play("press LevelSelect", "wait 1.5", "drag -400 0", "wait 2");
+		Play("press LevelSelect", "wait 1.5", "drag -200 0", "wait 2");
 		float x = Go("LevelList").transform.localPosition.x;
-		Assert.True(x < -300f);
+		Assert.True(x < -100f);
 		Play("press Level1Play");
 		Assert.Equal(x, Stored("Profile1").levelListXValue, 2);
 		// Back from the mission with the profile still active: the menu opens on the level select, where it was.

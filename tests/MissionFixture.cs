@@ -36,12 +36,12 @@ public abstract class MissionFixture : TestEnv
 			objective.state = ObjectiveState.Inactive;
 	}
 
-	// Taps the building's first free slot (a room takes the first free slots), views the room list entry, purchases
-	// it and confirms; returns the new room.
+	// Taps the building's first free slot (a room takes the first free slots), scrolls the room list for an entry
+	// below the fourth, views the entry, purchases it and confirms; returns the new room.
 	protected Room Build(string building, int entry = 1)
 	{
 		SelectableSlot free = Comp<Building>(building).slots.First(s => s.gameObject.activeSelf);
-		Play("tap " + free.name, "wait 1", "press RoomEntry" + entry + "View", "wait 0.5", "press Purchase", "press ConfirmPopupYes", "wait 1");
+		Play("tap " + free.name, "wait 1", entry > 4 ? "drag 0 500" : "", "wait 1", "press RoomEntry" + entry + "View", "wait 0.5", "press Purchase", "press ConfirmPopupYes", "wait 1");
 		return free.occupyingRoom;
 	}
 
@@ -66,17 +66,6 @@ public abstract class MissionFixture : TestEnv
 		ActorBehaviour worker = Hire(room);
 		WaitFor(() => worker.currentState is ActorStates && (ActorStates)worker.currentState == ActorStates.Working);
 		return worker;
-	}
-
-	// Holds the mouse down on a GUI button for that long, then lets go.
-	protected static void Hold(string name, float seconds)
-	{
-		Vector3 point = Comp<Camera>("GUI Camera").WorldToScreenPoint(Go(name).GetComponent<Collider>().bounds.center);
-		point.z = 0f;
-		Input.SetMouse(point, true);
-		Host.Run(seconds);
-		Input.SetMouse(point, false);
-		Host.Step(1f / 30f);
 	}
 
 	protected Buildings Buildings

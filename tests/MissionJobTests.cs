@@ -14,6 +14,8 @@ public class MissionJobTests : MissionFixture
 		Assert.Equal(ObjectiveState.ReadyToActivate, first.state);
 		Play("press DialogueSkip", "wait 2");
 		Assert.Equal(ObjectiveState.Active, first.state);
+		Commands.Run("press ObjectiveCompleteOK");     // off screen until an objective completes: not pressed
+		Assert.Equal(ObjectiveState.Active, first.state);
 		Build("Old Mint", 1);
 		Assert.Equal("Built 1/4 Rooms", Text("NotificationText"));
 		Build("Old Mint", 2);
@@ -312,7 +314,7 @@ public class MissionJobTests : MissionFixture
 		Assert.Equal(1950, mission.coinsAvailable);
 		Assert.Equal(150, mission.coinsGainedFromTrade);
 		Assert.Equal(20, ingots.resourceAmount);
-		Hold("BuySheetsPlus", 1.5f);
+		Play("hold BuySheetsPlus 1.5");
 		Assert.True(int.Parse(Text("BuySheetsAmount")) >= 300);
 	}
 

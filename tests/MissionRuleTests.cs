@@ -25,9 +25,9 @@ public class MissionRuleTests : MissionFixture
 		Load();
 		NoObjectives();
 		Room first = Build("Old Mint"), second = Build("Old Mint");
-		second.name = "Second Office";
 		Hire(first);
-		Play("tap Second Office", "wait 1", "press WorkerSlot1", "wait 1");
+		Play("tap MintOffice(Clone) #2", "wait 1", "press WorkerSlot1", "wait 1");
+		Assert.Same(second, Comp<GameCameraBehaviour>("Game Camera").focusedRoom);
 		Assert.Equal("Hire Cost : 40 p", Text("HireCost"));
 		Assert.False(Go("HireEntry2").activeSelf);
 		Play("press HireEntry1Ignore", "wait 0.5");

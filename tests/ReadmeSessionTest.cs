@@ -32,7 +32,7 @@ public class ReadmeSessionTest : TestEnv
 		}
 
 		// every press, tap, type and enter found what it needed
-		foreach (string refusal in new[] { "is not active or is off", "no button ", "nothing active named", "no keyboard is open", "unknown command" })
+		foreach (string refusal in new[] { "is not active or is off", "is off screen", "no button ", "nothing active named", "no active ", "no keyboard is open", "unknown command" })
 			Assert.DoesNotContain(refusal, printed.ToString());
 		Assert.Equal("Mission01", Application.loadedLevelName);
 		Room office = Host.AllObjects.Select(go => go.GetComponent<Room>()).First(room => room != null && room.name == "MintOffice(Clone)");

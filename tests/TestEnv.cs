@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from an empty engine, its own prefs file and no active profile.
+// Each test starts from an empty engine, its own empty prefs file and no active profile.
 public abstract class TestEnv : IDisposable
 {
 	protected readonly string prefsFile = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".json");
@@ -14,6 +14,7 @@ public abstract class TestEnv : IDisposable
 
 	protected TestEnv()
 	{
+		File.WriteAllText(prefsFile, "");     // empty, as mktemp makes it
 		Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile);
 		PlayerPrefs.Reload();
 		Host.Reset();
@@ -30,8 +31,10 @@ public abstract class TestEnv : IDisposable
 		{
 			if (line.StartsWith("press "))
 				Assert.True(On(line.Substring(6)), "no button on: " + line.Substring(6));
+			if (line.StartsWith("hold "))
+				Assert.True(On(line.Substring(5, line.LastIndexOf(' ') - 5)), "no button on: " + line);
 			if (line.StartsWith("tap "))
-				Assert.True(Go(line.Substring(4)).activeInHierarchy, "not shown: " + line.Substring(4));
+				Assert.True(Go(System.Text.RegularExpressions.Regex.Replace(line.Substring(4), @" #\d+$", "")).activeInHierarchy, "not shown: " + line.Substring(4));
 			Commands.Run(line);
 		}
 	}
@@ -54,12 +57,12 @@ public abstract class TestEnv : IDisposable
 		return Comp<tk2dTextMesh>(name).text;
 	}
 
-	// The button shows and can be pressed.
+	// The button shows on the screen and can be pressed.
 	protected static bool On(string name)
 	{
 		GameObject go = Go(name);
 		tk2dButton button = go.GetComponent<tk2dButton>();
-		return go.activeInHierarchy && button != null && button.enabled;
+		return go.activeInHierarchy && button != null && button.enabled && Commands.OnScreen(go);
 	}
 
 	public void Dispose()

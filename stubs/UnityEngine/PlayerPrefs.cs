@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity engine, not available here): kept in a JSON file at $GAME_PREFS,
-// else <LocalApplicationData>/mint-game/prefs.json; read on first use, written on Save and at process exit.
+// else <LocalApplicationData>/mint-game/prefs.json; read on first use (a missing or empty file: no saved prefs),
+// written on Save and at process exit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +37,8 @@ namespace UnityEngine
                     {
                         storePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "mint-game", "prefs.json");
                     }
-                    store = File.Exists(storePath) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(storePath)) : new Store();
+                    string json = File.Exists(storePath) ? File.ReadAllText(storePath) : "";
+                    store = json.Trim().Length > 0 ? JsonSerializer.Deserialize<Store>(json) : new Store();
                     dirty = false;
                 }
                 return store;
