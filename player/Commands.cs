@@ -120,14 +120,8 @@ public static class Commands
     static void Hold(string name, float seconds)
     {
         tk2dButton button = ShownButton(name);
-        if (button == null)
-            return;
-        Vector3 point = ScreenPoint(button.gameObject);
-        point.z = 0f;
-        Input.SetMouse(point, true);
-        Host.Run(seconds);
-        Input.SetMouse(point, false);
-        Host.Step(Frame);
+        if (button != null)
+            Touch(button.gameObject, seconds);
     }
 
     // The camera an object shows through: an enabled camera on its layer, else Camera.main.
@@ -166,10 +160,16 @@ public static class Commands
             Console.WriteLine(nth > 1 ? "no active " + name + " #" + nth : "nothing active named " + name);
             return;
         }
+        Touch(target, Frame);
+    }
+
+    // A finger down where the object shows while the game runs that long, then up for a frame.
+    static void Touch(GameObject target, float seconds)
+    {
         Vector3 point = ScreenPoint(target);
         point.z = 0f;
         Input.SetMouse(point, true);
-        Host.Step(Frame);
+        Host.Run(seconds);
         Input.SetMouse(point, false);
         Host.Step(Frame);
     }
