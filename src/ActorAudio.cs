@@ -75,7 +75,7 @@ public class ActorAudio : MonoBehaviour {
 		if(gameCamera.focusedActor != null && gameCamera.focusedActor == actorBehaviour ||
 		   gameCamera.focusedRoom != null && gameCamera.focusedRoom == actorBehaviour.GetAssignedRoom()
 		   || actorBehaviour.boneAnimation.renderer.isVisible){
-			if(actorBehaviour.actorData.actorType == ActorType.Master){
+			if(actorBehaviour.actorData.actorType == ActorType.Master && triggerEvent.tag == "Write"){
 				AudioController.Play("Master_Write");
 			}
 			// Each check needs both the actor type and the tag, so a tag meant for one trade stays

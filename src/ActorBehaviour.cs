@@ -267,7 +267,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		if (_currentPath == null) {
 			return PathFindState.Failed;
 		}
-		if (_currentPath.vectorPath == null) {
+		if (_currentPath.vectorPath == null || _currentPath.vectorPath.Length == 0) {
 			return PathFindState.Failed;
 		}
 
@@ -278,7 +278,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		}
 
 		Vector3 dir = (_currentPath.vectorPath[_currentPathIndex] - transform.position).normalized;
-		dir *= speed * (Time.deltaTime * Time.timeScale);
+		dir *= speed * Time.deltaTime;
 			
 		transform.position += dir;
 		FaceDirection(dir);
@@ -436,7 +436,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 				// Fade in
 				if (_guardedSprite.color.a < 1) {
 					Color newColour = _guardedSprite.color;
-					newColour.a += 1f * (Time.deltaTime * Time.timeScale);
+					newColour.a += 1f * Time.deltaTime;
 					_guardedSprite.color = newColour;
 				}
 				else {
@@ -450,7 +450,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 				// Fade out
 				if (_guardedSprite.gameObject.activeSelf) {
 					Color newColour = _guardedSprite.color;
-					newColour.a -= 1f * (Time.deltaTime * Time.timeScale);
+					newColour.a -= 1f * Time.deltaTime;
 					_guardedSprite.color = newColour;
 				}
 			}
@@ -464,7 +464,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		}
 
 		if (_isProdded) {
-			_proddedTimer -= Time.deltaTime * Time.timeScale;
+			_proddedTimer -= Time.deltaTime;
 			if (_proddedTimer <= 0) {
 				_isProdded = false;
 				_proddedTimer = _proddedTime;
@@ -600,7 +600,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		// Wait a couple of frames
 		yield return new WaitForSeconds(_pathfindWaitTime);
 
-		if (_currentPath != null) {
+		if (_currentPath != null && _currentPath.vectorPath != null && _currentPath.vectorPath.Length > 0) {
 			if (Vector3.Distance(transform.position, _currentPath.vectorPath[_currentPath.vectorPath.Length-1]) < _waypointDistanceBuffer * Time.timeScale) {
 				// Too close
 				currentState = ActorStates.Idle;
@@ -640,7 +640,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		}
 
 		if (actorData.actorType == ActorType.Labourer) {
-			_idleTravellingCheckResourceTimer -= Time.deltaTime * Time.timeScale;
+			_idleTravellingCheckResourceTimer -= Time.deltaTime;
 			if (_idleTravellingCheckResourceTimer <= 0) {
 				ArrayList resourceOutPiles = GetAvailableResources();
 				if (resourceOutPiles.Count > 0) {
@@ -900,12 +900,14 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 			else {
 				yield return new WaitForSeconds(0.25f);
 				currentState = ActorStates.Idle;
+				yield break;
 			}
 		}
 		// No, no :(.  Wait a couple of frames
 		else {
 			yield return new WaitForSeconds(0.25f);
 			currentState = ActorStates.Idle;
+			yield break;
 		}
 
 		// Play animation (if we are in the right one)
@@ -1336,7 +1338,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		// Wait a couple of frames
 		yield return new WaitForSeconds(_pathfindWaitTime);
 		
-		if (_currentPath != null) {
+		if (_currentPath != null && _currentPath.vectorPath != null && _currentPath.vectorPath.Length > 0) {
 			if (Vector3.Distance(transform.position, _currentPath.vectorPath[_currentPath.vectorPath.Length-1]) < _waypointDistanceBuffer * Time.timeScale) {
 				// Too close, why, just stand there
 				currentState = ActorStates.UnableToWork;

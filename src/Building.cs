@@ -245,10 +245,17 @@ public class Building : MonoBehaviour
 	
 	/// <summary>
 	/// Replaces a room with its upgrade while keeping its workers, its pile amounts, and its
-	/// produced and lost counts.
+	/// produced and lost counts. Returns null and changes nothing when no prefab matches the
+	/// upgrade's prefab name.
 	/// </summary>
 	public Room UpgradeRoom(Room room)
 	{
+		if(mission.GetRoomPrefabWithName(room.roomData.roomUpgrade.prefabName) == null)
+		{
+			Debug.LogWarning("No Room Prefab found.");
+			return null;
+		}
+		
 		// Workers are collected without null gaps, so a worker at index 2 behind an empty index 1
 		// comes back at index 1.
 		List<ActorBehaviour> actors = new List<ActorBehaviour>();

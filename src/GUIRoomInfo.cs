@@ -265,6 +265,10 @@ public class GUIRoomInfo : StateMachineBehaviourEx
 
         AudioController.Play("Building_Create");
         Room newRoom = _room.parentBuilding.UpgradeRoom(_room);
+        if (newRoom == null)
+        {
+            return;
+        }
         _mission.CoinsLost(cost);
 
         // The old room is gone: point the GUI, the camera and this page at the new one.

@@ -145,7 +145,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 			Vector2 refocusPosition = focusedActor.transform.position;
 			refocusPosition.x += _actorCameraOffset.x;
 			refocusPosition.y += _actorCameraOffset.y;
-			transform.position = refocusPosition;
+			transform.position = new Vector3(refocusPosition.x, refocusPosition.y, transform.position.z);
 		}
 		else
 		{
@@ -292,7 +292,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 			for (int i = 0; i < _dragVelocityHistory.Length; ++i)
 				_horizontalVelocity+=_dragVelocityHistory[i];
 			
-			newCameraPosition.x += newCameraPosition.x%(1f/2f);
+			newCameraPosition.x -= newCameraPosition.x%(1f/2f);
 			
 			transform.position = newCameraPosition;
 		}
@@ -501,7 +501,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 		Vector2 targetPosition = focusedActor.transform.position;
 		targetPosition.x += _actorCameraOffset.x;
 		targetPosition.y += _actorCameraOffset.y;
-		transform.position = (Vector3) targetPosition;
+		transform.position = new Vector3(targetPosition.x, targetPosition.y, transform.position.z);
 		
 		yield return new WaitForSeconds(0.025f);
 		
@@ -639,7 +639,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 	{		
 		Vector3 panPosition = transform.position;
 		panPosition.y = _defaultY;
-		StartCoroutine(PanCamera(panPosition, roomFocusZoomTime, EasingType.Quadratic));
+		StartCoroutine(PanCamera(panPosition, buildingFocusZoomTime, EasingType.Quadratic));
 		yield return ZoomCamera(_defaultOrthographicSize, buildingFocusZoomTime, EasingType.Quadratic);
 		currentState = GameCameraStates.Idle;
 	}

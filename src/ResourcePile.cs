@@ -199,7 +199,7 @@ public class ResourcePile : MonoBehaviour
         if (resourcePileData.resourceType == type)
         {
             if (
-                (resourceAmount + amount < resourcePileData.maxResources) ||
+                (resourceAmount + amount <= resourcePileData.maxResources) ||
                 resourcePileData.maxResources == 0
                )
             {

@@ -60,7 +60,7 @@ public class SelectionController : MonoBehaviour {
         {
             nextActorIndex = _actorController.activeLabourerArray.Length-1;
         }
-        if (nextActorIndex == currentActorIndex) {
+        if (nextActorIndex == currentActorIndex || nextActorIndex < 0) {
             return false;
         }
 

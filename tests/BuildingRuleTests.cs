@@ -59,6 +59,24 @@ public class BuildingRuleTests : MissionFixture
 	}
 
 	[Fact]
+	public void Upgrade_WithNoPrefabForTheUpgradeKeepsTheRoomItsWorkerAndTheCoins()
+	{
+		Load();
+		NoObjectives();
+		Room room = Build("Old Mint", 2);
+		ActorBehaviour melter = Hire(room);
+		room.roomData.roomUpgrade.prefabName = "No Such Room";
+		int coins = mission.coinsAvailable;
+		Play("tap " + room.name, "wait 1", "press Upgrade", "press ConfirmPopupYes", "wait 1");
+		Assert.True(room != null);
+		Assert.Same(room, Comp<SelectableSlot>("Old Mint Slot 1").occupyingRoom);
+		Assert.Same(melter, room.workers[0]);
+		Assert.Same(room, melter.GetAssignedRoom());
+		Assert.Equal(coins, mission.coinsAvailable);
+		Assert.Equal("Melting House", Text("RoomName"));
+	}
+
+	[Fact]
 	public void Sell_FreesEverySlotOfTheRoomShowsTheDividersAndDismissesTheWorker()
 	{
 		Load();

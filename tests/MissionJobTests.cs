@@ -251,6 +251,7 @@ public class MissionJobTests : MissionFixture
 		Assert.Equal("'Tip A Labourer'", Text("AchievementText"));
 		Play("press NextLabourer", "wait 1");
 		Assert.NotSame(labourer, camera.focusedActor);
+		Assert.Equal(-100f, camera.transform.position.z);
 		Assert.Equal(ActorType.Labourer, camera.focusedActor.actorData.actorType);
 		Assert.True(Comp<tk2dButton>("Tip").enabled);
 		Play("press CharacterClose", "wait 1", "tap Old Mint Slot 1", "wait 1");
@@ -467,6 +468,8 @@ public class MissionJobTests : MissionFixture
 		Room room = Build("Old Mint");
 		Assert.Contains("Audio: Building_Create", log);
 		Hire(room);
+		Assert.Contains(log, l => l.StartsWith("Audio: Footstep"));
+		Assert.DoesNotContain("Audio: Master_Write", log);     // the walk to work is no writing
 		Play("tap MintOffice(Clone)", "wait 10");
 		Assert.Contains("Audio: Master_Write", log);
 	}

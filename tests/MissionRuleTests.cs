@@ -56,6 +56,24 @@ public class MissionRuleTests : MissionFixture
 		Assert.Equal(state, Objective("FireThief").state);
 	}
 
+	// An unreachable target gives an empty path: the worker gives it up and goes on, with no error.
+	[Theory]
+	[InlineData(ActorStates.TravellingToResources)]
+	[InlineData(ActorStates.LookingForIdleLocation)]
+	[InlineData(ActorStates.LookingForWorkerIdleLocation)]
+	public void Path_AnEmptyPathIsGivenUp(ActorStates state)
+	{
+		Load();
+		NoObjectives();
+		ActorBehaviour worker = Hire(Build("Old Mint", 2));
+		worker.transform.position = new Vector3(worker.transform.position.x, 100f, worker.transform.position.z);
+		worker.currentState = state;
+		worker.SendMessage("PathFound", new Pathfinding.Path { vectorPath = new Vector3[0] });
+		Play("wait 0.2");
+		Assert.NotEqual(state, (ActorStates)worker.currentState);
+		Assert.DoesNotContain(log, l => l.StartsWith("Error:"));
+	}
+
 	[Fact]
 	public void Tip_CostsTwentyFiveAndAwardsTipWorkerOnce()
 	{

@@ -110,12 +110,12 @@ public class RoomRuleTests : MissionFixture
 		pile.resourceAmount = 5;
 		Assert.False(pile.CanGiveLabourerResources());
 		Assert.False(input.CanTakeResourcesFromLabourer(ResourceType.Blanks, 10));
-		input.resourceAmount = 29;
-		Assert.True(input.CanTakeResourcesFromLabourer(ResourceType.Ingots, 10));
 		input.resourceAmount = 30;
+		Assert.True(input.CanTakeResourcesFromLabourer(ResourceType.Ingots, 10));
+		input.resourceAmount = 31;
 		Assert.False(input.CanTakeResourcesFromLabourer(ResourceType.Ingots, 10));
 		input.TakeResourcesFromLabourer(labourer);
-		Assert.Equal(36, input.resourceAmount);
+		Assert.Equal(37, input.resourceAmount);
 		Assert.Equal(0, labourer.resourceAmount);
 	}
 
