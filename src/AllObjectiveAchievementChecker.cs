@@ -15,7 +15,7 @@ public class AllObjectiveAchievementChecker : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);
         if (guiPopup == null)
         {
-            yield return null;
+            yield break;
         }
         if (ProfileManager.Instance.ActiveProfile != null && ProfileManager.Instance.GetAchievementComplete("AllObjectives") == false)
         {

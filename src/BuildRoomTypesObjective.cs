@@ -71,8 +71,8 @@ public class BuildRoomTypesObjective : Objective {
 	public override string GetDescriptionText() {
 		
 		string text = descriptionText;
-		for (int i = 0; i < typesToBuild.Length; i++) {
-			if (typesBuilt[i] && i < roomNames.Length) {
+		for (int i = 0; i < typesToBuild.Length && i < roomNames.Length; i++) {
+			if (typesBuilt[i]) {
 				text += "\n\n" + roomNames[i].ToString() + " : Built.";
 			} else {
 				text += "\n\n" + roomNames[i].ToString() + " : Not Built.";

@@ -52,6 +52,7 @@ public class FindObjectsObjective : Objective {
 					objectiveIndex++;
 					if (objectiveIndex >= objectNamesToFind.Length) {
 						objectiveIndex =  objectNamesToFind.Length-1;
+						i2 = objectiveIndex;
 					}
 					
 				}

@@ -82,7 +82,7 @@ public class FireWorkersObjective : Objective {
 		
 		string text = descriptionText;
 		for (int i = 0; i < actorNamesToFire.Length; i++) {
-			if (actorsFired[i]) {
+			if (actorsFired != null && actorsFired[i]) {
 				text += "\n\n" + actorNamesToFire[i] +  " : Fired.";
 			} else {
 				text += "\n\n" + actorNamesToFire[i] + " : Not Fired.";

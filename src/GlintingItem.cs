@@ -49,7 +49,7 @@ public class GlintingItem : MonoBehaviour {
             } 
             else 
             {
-                _canShine = true;
+                _canShine = !glintAnimation.Playing;
                 Color colour = sprite.color;
                 if (colour.a < 1)
                 {

@@ -29,7 +29,7 @@ public class MissingItem : MonoBehaviour
     {
         if (hidden && _isVisible)
         {
-            _hideTimer -= Time.deltaTime*Time.timeScale;
+            _hideTimer -= Time.deltaTime;
             if (_hideTimer <= 0)
             {
                 _hideTimer = _hideTime;

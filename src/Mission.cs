@@ -307,7 +307,7 @@ public class Mission : MonoBehaviour {
 
 		}
 		
-		else if (!_missionStarted) {
+		if (!_missionStarted) {
 			
 			//Play any opening dialogue
 			if (openingDialogue != null) {

@@ -125,6 +125,28 @@ public class ObjectiveRuleTests : MissionFixture
 	}
 
 	[Fact]
+	public void FindObjects_AnItemNameTwiceIsCountedWithoutAnError()
+	{
+		Load();
+		NoObjectives();
+		MissingItems items = mission.missingItemController;
+		MissingItem ledger = Comp<MissingItem>("Stolen Ledger"), die = Comp<MissingItem>("Stolen Die");
+		items.itemArray = new MissingItem[] { ledger, die, die };
+		ledger.collected = true;
+		FindObjectsObjective find = (FindObjectsObjective)Objective("FindStolenItems");
+		Assert.False(find.CheckComplete(items));
+		Assert.Equal("Found 1/2 items", find.GetSecondaryText());
+	}
+
+	[Fact]
+	public void FireWorkers_DescriptionBeforeTheFirstCheckListsEveryoneAsNotFired()
+	{
+		Load();
+		NoObjectives();
+		Assert.Contains("Ned Crooke : Not Fired.", Objective("FireThief").GetDescriptionText());
+	}
+
+	[Fact]
 	public void FindPerson_AnotherActorOpensItsInfoInstead()
 	{
 		Load();
