@@ -83,9 +83,9 @@ public class GUIDialogue : StateMachineBehaviourEx
         foreach (JSONNode node in currentValue.Childs)
         {
             DialogueObject entry = new DialogueObject();
-            entry.characterID = node["char_id"].ToString().Replace('"', ' ').Trim();
-            entry.text = node["text"].ToString().Replace('"', ' ').Trim();
-            entry.format = node["format"].ToString().Replace('"', ' ').Trim();
+            entry.characterID = node["char_id"].Value.Trim();
+            entry.text = node["text"].Value.Trim();
+            entry.format = node["format"].Value.Trim();
 
             dialogueArray[dialogueIndex] = entry;
 

@@ -263,6 +263,10 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 
 	void OptionsMenu_Update()
 	{
+		if(_enterProfile)
+		{
+			OptionsMenuDeselected();
+		}
 		if(_exitOptionsMenu)
 		{
 			currentState = GUIMainMenuStates.HidingOptionsMenu;
@@ -409,7 +413,7 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 
 		AudioController.Play("Page_Slide");
 		StartCoroutine(EaseInOutGUI(mainMenu.gameObject, _mainMenuOnPosition, _pageMoveTime, EasingType.Quadratic));
-		profileMenu.transform.position = _mainMenuOnPosition;
+		profileMenu.transform.position = _profileOnPosition;
 		onSiteMenu.DeactivateOnSite();
 		currentState = GUIMainMenuStates.Profile;
 		yield return null;

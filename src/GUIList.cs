@@ -88,7 +88,7 @@ public class GUIList : MonoBehaviour
 			finalPosition.y -= finalPosition.y % 1.0f;
 			transform.localPosition = finalPosition;
 			
-			if (tempListVelocity > Screen.height * 0.05f || tempListVelocity < -(Screen.width * 0.05f))
+			if (tempListVelocity > Screen.height * 0.05f || tempListVelocity < -(Screen.height * 0.05f))
 			{
 				BlockButtonInput();
 			}

@@ -147,6 +147,7 @@ public class GUINotification : StateMachineBehaviourEx
 		{
 			currentState = GUINotificationStates.Hiding;
 			_hide = false;
+			showTimer = showTime;
 		}
 	}
 

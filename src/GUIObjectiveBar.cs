@@ -30,7 +30,7 @@ public class GUIObjectiveBar : MonoBehaviour
 
 	private void Update()
 	{
-		this.updateTimer -= Time.deltaTime * Time.timeScale;
+		this.updateTimer -= Time.deltaTime;
 		if (this.updateTimer <= 0f)
 		{
 			this.UpdateObjectives();
@@ -58,7 +58,7 @@ public class GUIObjectiveBar : MonoBehaviour
 			this.tabs[j].gameObject.SetActive(false);
 			this.tabs[j].objective = null;
 		}
-		if (this.selectedObjective != null && this.selectedObjective.state != ObjectiveState.Active)
+		if (this.selectedObjective != null && this.selectedObjective.state != ObjectiveState.Active && this.selectedObjective.state != ObjectiveState.ReadyToCollect)
 		{
 			this.selectedObjective = null;
 		}

@@ -287,7 +287,7 @@ public class GUIProfile : StateMachineBehaviourEx
         }
         if(keyboardInput.done)
         {
-            textNameInput = keyboardInput.text;
+            textNameInput = NewProfileName.text;
             currentState = GUIProfileStates.ExitTextInput;
         }
 

@@ -122,6 +122,8 @@ public class GUITradeSellPage : GUITradePage
 		if (_totalSellPrice != 0)
 		{
 			DoSell();
+			
+			Reset();
 		}
 	}
 }

@@ -92,6 +92,16 @@ public class FrontEndMenuTests : FrontEndFixture
 		}
 	}
 
+	[Fact]
+	public void ProfileButton_WhileTheOptionsShowClosesThemAndOpensTheProfilePage()
+	{
+		MainMenu();
+		Play("press Options", "wait 1.5", "press Continue", "wait 3");
+		Assert.Equal("Profile", Front);
+		Assert.Equal("Idle", State("OptionsPage"));
+		Assert.True(On("Profile1"));
+	}
+
 	[Theory]
 	[InlineData("LevelSelect", "", "LevelSelectExit", "Continue LevelSelect Achievements Options SwitchProfile CheckLocation")]
 	[InlineData("Achievements", "", "AchievementsExit", "Continue LevelSelect Achievements Options SwitchProfile CheckLocation")]

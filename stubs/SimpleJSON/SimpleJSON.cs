@@ -46,6 +46,16 @@ namespace SimpleJSON
             }
         }
 
+        // The node's value as text: a string unquoted and unescaped; "" for an object, an array, null or a missing key.
+        public virtual string Value
+        {
+            get
+            {
+                JValue value = _token as JValue;
+                return value == null || value.Value == null ? "" : System.Convert.ToString(value.Value, System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
         // The node as JSON: a string comes back quoted.
         public override string ToString()
         {
