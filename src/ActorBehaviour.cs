@@ -137,9 +137,9 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 
 	// Callback for when the path is complete - Note that this is called as soon as the path is requested! 
 	// The game will still work of course as the movement script will be updated once the path has been calculated. 
-	// If it cannot find a path (e.g. the target was unreachable) p will be an empty path.
+	// If it cannot find a path (e.g. the target was unreachable) p will be an empty path, kept as no path.
 	void PathFound(Path discoveredPath) { 
-		_currentPath = discoveredPath;
+		_currentPath = discoveredPath.vectorPath != null && discoveredPath.vectorPath.Length > 0 ? discoveredPath : null;
 	}
 
 	bool CheckForNewRoomPriority() {
@@ -267,7 +267,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		if (_currentPath == null) {
 			return PathFindState.Failed;
 		}
-		if (_currentPath.vectorPath == null || _currentPath.vectorPath.Length == 0) {
+		if (_currentPath.vectorPath == null) {
 			return PathFindState.Failed;
 		}
 
@@ -600,7 +600,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		// Wait a couple of frames
 		yield return new WaitForSeconds(_pathfindWaitTime);
 
-		if (_currentPath != null && _currentPath.vectorPath != null && _currentPath.vectorPath.Length > 0) {
+		if (_currentPath != null) {
 			if (Vector3.Distance(transform.position, _currentPath.vectorPath[_currentPath.vectorPath.Length-1]) < _waypointDistanceBuffer * Time.timeScale) {
 				// Too close
 				currentState = ActorStates.Idle;
@@ -1338,7 +1338,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		// Wait a couple of frames
 		yield return new WaitForSeconds(_pathfindWaitTime);
 		
-		if (_currentPath != null && _currentPath.vectorPath != null && _currentPath.vectorPath.Length > 0) {
+		if (_currentPath != null) {
 			if (Vector3.Distance(transform.position, _currentPath.vectorPath[_currentPath.vectorPath.Length-1]) < _waypointDistanceBuffer * Time.timeScale) {
 				// Too close, why, just stand there
 				currentState = ActorStates.UnableToWork;
