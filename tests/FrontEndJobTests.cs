@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test for each front-end job (JOBS.md 1–9), played as a user would from the real scenes.
+// One test for each front-end job, played as a user would from the real scenes.
 public class FrontEndJobTests : FrontEndFixture
 {
 	[Fact]
-	public void Job1_IntroFadesFliesTheCameraPathAndOpensTheMainMenuAfter11s()
+	public void IntroFadesFliesTheCameraPathAndOpensTheMainMenuAfter11s()
 	{
 		Host.LoadScene("Intro");
 		Transform camera = Go("Main Camera").transform;
@@ -27,7 +27,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job2_SceneChangesGoThroughTheLoadingScene()
+	public void SceneChangesGoThroughTheLoadingScene()
 	{
 		MainMenu();
 		Play("press LevelSelect", "wait 1.5");
@@ -44,7 +44,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job3_ProfileMadeWithKeyboardAndAvatarIsSavedShownAndLoaded()
+	public void ProfileMadeWithKeyboardAndAvatarIsSavedShownAndLoaded()
 	{
 		Host.LoadScene("MainMenu");
 		Play("wait 1");
@@ -73,7 +73,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job4_MainMenuOpensEachPageAndComesBack()
+	public void MainMenuOpensEachPageAndComesBack()
 	{
 		MainMenu();
 		Play("press LevelSelect", "wait 1.5");
@@ -95,7 +95,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job5_LevelSelectShowsTheLevelsScrollsAndPlaysEpisodeOne()
+	public void LevelSelectShowsTheLevelsScrollsAndPlaysEpisodeOne()
 	{
 		MainMenu();
 		ProfileManager.Instance.UpdateLevelProgress("Mission01", 3, false, "2 Mins 5 Sec");
@@ -111,7 +111,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job6_AchievementsShowProgressAndAllObjectivesIsAwardedBackAtTheMenu()
+	public void AchievementsShowProgressAndAllObjectivesIsAwardedBackAtTheMenu()
 	{
 		MainMenu();
 		ProfileManager.Instance.UpdateAchievementProgress("PlayAtTower", true);
@@ -126,7 +126,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job7_OptionsCreditsLegalSignInAndClearProfile()
+	public void OptionsCreditsLegalSignInAndClearProfile()
 	{
 		FacebookOperator.Instance._isLoggedIn = false;
 		MainMenu();
@@ -162,7 +162,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job8_OnSiteAtTheTowerMarksTheVisitAndAwardsPlayAtTower()
+	public void OnSiteAtTheTowerMarksTheVisitAndAwardsPlayAtTower()
 	{
 		MainMenu();
 		Play("gps 51.508 -0.076", "press CheckLocation");
@@ -177,7 +177,7 @@ public class FrontEndJobTests : FrontEndFixture
 	}
 
 	[Fact]
-	public void Job9_SessionEventsAndTimedEventsReachFlurry()
+	public void SessionEventsAndTimedEventsReachFlurry()
 	{
 		Host.LoadScene("MainMenu");
 		Play("wait 1", "press Profile1", "wait 1", "press NameInput", "wait 1", "type Bob", "enter", "wait 1",

@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test per Mission job (JOBS.md 10-31), played on the real Mission01 scene through the player's commands.
+// One test per Mission job, played on the real Mission01 scene through the player's commands.
 public class MissionJobTests : MissionFixture
 {
 	[Fact]
-	public void Job10_MissionFlow_DialogueFirstThenChainCollectsRewardAndOpensNext()
+	public void MissionFlow_DialogueFirstThenChainCollectsRewardAndOpensNext()
 	{
 		Load(false);
 		Play("wait 1");
@@ -32,7 +32,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job11_ObjectiveTypes_MissionChecksEachOnItsOwnRule()
+	public void ObjectiveTypes_MissionChecksEachOnItsOwnRule()
 	{
 		Load();
 		StartAt("MintCoins");
@@ -54,7 +54,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job12_ObjectivesDisplay_TabListAndDetail()
+	public void ObjectivesDisplay_TabListAndDetail()
 	{
 		Load();
 		Play("wait 1");
@@ -89,7 +89,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job13_Dialogue_SpeakersLayoutContinueAndSkip()
+	public void Dialogue_SpeakersLayoutContinueAndSkip()
 	{
 		Load(false);
 		Play("wait 1");
@@ -106,7 +106,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job14_Camera_DragWithInertiaInClampsFocusRoomBuildingAndBack()
+	public void Camera_DragWithInertiaInClampsFocusRoomBuildingAndBack()
 	{
 		Load();
 		NoObjectives();
@@ -134,7 +134,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job15_Selection_OnlyInDefaultStateAndFindsThePerson()
+	public void Selection_OnlyInDefaultStateAndFindsThePerson()
 	{
 		Load();
 		StartAt("FindHubert");
@@ -152,7 +152,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job16_BuildRoom_OwnListConfirmCostAndTwoStorey()
+	public void BuildRoom_OwnListConfirmCostAndTwoStorey()
 	{
 		Profile profile = UseProfile();
 		Load();
@@ -176,7 +176,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job17_RoomInfo_WorkersDescriptionAndUpgradeAfterConfirm()
+	public void RoomInfo_WorkersDescriptionAndUpgradeAfterConfirm()
 	{
 		Load();
 		NoObjectives();
@@ -204,7 +204,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job18_Hiring_DearestFirstIgnoreAndHirePays()
+	public void Hiring_DearestFirstIgnoreAndHirePays()
 	{
 		Load();
 		NoObjectives();
@@ -227,7 +227,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job19_CharacterInfo_LabourerPriorityTipAndNext()
+	public void CharacterInfo_LabourerPriorityTipAndNext()
 	{
 		UseProfile();
 		Load();
@@ -259,7 +259,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job20_Production_CarriedThroughTheWorkshopsIntoMintedCoins()
+	public void Production_CarriedThroughTheWorkshopsIntoMintedCoins()
 	{
 		UseProfile();
 		Load();
@@ -277,7 +277,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job21_DamageAndRepair_RoomStopsPointerShowsRepairRestarts()
+	public void DamageAndRepair_RoomStopsPointerShowsRepairRestarts()
 	{
 		Load();
 		StartAt("RepairRooms");
@@ -298,7 +298,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job22_Trade_BuyIntoTradePilesSellCountsAsTrade()
+	public void Trade_BuyIntoTradePilesSellCountsAsTrade()
 	{
 		Load();
 		NoObjectives();
@@ -320,7 +320,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job23_MintInfo_EntryPerRoomOrEmptyPerMissingType()
+	public void MintInfo_EntryPerRoomOrEmptyPerMissingType()
 	{
 		Load();
 		NoObjectives();
@@ -337,7 +337,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job24_MissingItems_OneLedgerKeptCollectedDieShownByWarden()
+	public void MissingItems_OneLedgerKeptCollectedDieShownByWarden()
 	{
 		Load();
 		NoObjectives();
@@ -366,7 +366,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job25_Help_OverlayPausesAndHidesHelpItemsFade()
+	public void Help_OverlayPausesAndHidesHelpItemsFade()
 	{
 		Load(false);
 		Play("wait 1", "press DialogueSkip", "wait 3");
@@ -383,7 +383,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job26_PauseMenu_PauseResumeRestartAndLeave()
+	public void PauseMenu_PauseResumeRestartAndLeave()
 	{
 		Load();
 		Play("press Pause");
@@ -400,7 +400,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job27_LevelComplete_ClosingDialogueSummarySavedProgressAndBack()
+	public void LevelComplete_ClosingDialogueSummarySavedProgressAndBack()
 	{
 		UseProfile();
 		Load();
@@ -425,7 +425,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job28_AchievementPopup_ShowsSharesAndAwardsShareOnce()
+	public void AchievementPopup_ShowsSharesAndAwardsShareOnce()
 	{
 		UseProfile();
 		Load();
@@ -444,7 +444,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job29_TopBar_CoinsCountWithChestAndCoins()
+	public void TopBar_CoinsCountWithChestAndCoins()
 	{
 		Load();
 		NoObjectives();
@@ -460,7 +460,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job30_Sound_NamedSoundsAndWorkerTriggers()
+	public void Sound_NamedSoundsAndWorkerTriggers()
 	{
 		Load();
 		NoObjectives();
@@ -475,7 +475,7 @@ public class MissionJobTests : MissionFixture
 	}
 
 	[Fact]
-	public void Job31_ForcedRooms_GatehouseRoomCantBeChosen()
+	public void ForcedRooms_GatehouseRoomCantBeChosen()
 	{
 		Load();
 		NoObjectives();
