@@ -255,7 +255,7 @@ public static partial class MissionScene
         hubert.GetComponent<ActorData>().actorDescription = "The Deputy Master of the mint.";
         hubert.isHireable = false;
         hubert.isFireable = false;
-        hubert.isIngorable = false;
+        hubert.isIgnorable = false;
     }
 
     static ActorBehaviour Actor(Transform actors, string objectName, ActorType type, string actorName, int hireCost, int wage, float skill, float loyalty, Vector3 position, GameObject guarded)

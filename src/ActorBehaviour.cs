@@ -64,7 +64,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 	public float disgruntledHonestyRatio = 0.25f;
 	public bool isDisgruntled = false;
 	public bool isIgnored = false;
-	public bool isIngorable = true;
+	public bool isIgnorable = true;
 
 	private float _colourSetHackTimer = 3f;
 	private float _idleTravellingCheckResourceTimer = 3f;
@@ -201,9 +201,9 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		SetDisgruntled (false);
 
 		AddActorToRoom (workRoom, slot);
-		bool spawnSucess = SpawnActor (workRoom);
+		bool spawnSucceeded = SpawnActor (workRoom);
 
-		if (spawnSucess) {
+		if (spawnSucceeded) {
 			currentState = ActorStates.Idle;
 		}
 		else {

@@ -50,17 +50,17 @@ public class BuildRoomTypesObjective : Objective {
 	public override string GetSecondaryText()
 	{
 		string text = string.Copy(secondaryText);
-		string missngRoomName = null;
+		string missingRoomName = null;
 		if (typesBuilt != null) {
 			for (int i = 0; i < typesBuilt.Length; i++) {
 				if (!typesBuilt[i] && i < roomNames.Length) {
-					missngRoomName = roomNames[i].ToString();
+					missingRoomName = roomNames[i].ToString();
 					break;
 				}
 			}
 		}
-		if (missngRoomName != null) {
-			text = text.Replace("[A]", missngRoomName);
+		if (missingRoomName != null) {
+			text = text.Replace("[A]", missingRoomName);
 		} else {
 			text = "All Rooms Built.";
 		}

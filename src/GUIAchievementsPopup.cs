@@ -49,7 +49,7 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	/// <summary>
 	/// When true, Show hides both share buttons whatever disableSocial says.
 	/// </summary>
-	private bool _diableSharingOverride = false;
+	private bool _disableSharingOverride = false;
 	/// <summary>
 	/// These two flags record which network was used; PopupOK reads them to decide which sharing
 	/// message to announce.
@@ -91,7 +91,7 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	{
 		if((GUIAchievementPopupStates)currentState == GUIAchievementPopupStates.Idle)
 		{
-			if (disableSocial || _diableSharingOverride)
+			if (disableSocial || _disableSharingOverride)
 			{
 				FacebookButton.gameObject.SetActive(false);
 				TwitterButton.gameObject.SetActive(false);

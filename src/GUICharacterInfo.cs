@@ -131,8 +131,8 @@ public class GUICharacterInfo : MonoBehaviour
             wageValueText.Commit();
 
             // Normalise efficency/honesty ratings and set bar values.
-            float efficiecency = _actor.actorData.GetEfficiencyValue();
-            skillBar.SetBarValue(efficiecency);
+            float efficiency = _actor.actorData.GetEfficiencyValue();
+            skillBar.SetBarValue(efficiency);
             float loyalty = _actor.actorData.GetHonestyValue();
             loyaltyBar.SetBarValue(loyalty);
 

@@ -4,7 +4,7 @@ public class GUICoin : MonoBehaviour
 {
     // Rates.
     private float _maxVelocity = 800f;
-    private float _accelleration = 600f;
+    private float _acceleration = 600f;
 
     // Members.
     public Vector3 _defaultPosition;
@@ -27,7 +27,7 @@ public class GUICoin : MonoBehaviour
     {
         // Update velocity
         Vector3 tempPosition = transform.localPosition;
-        _velocity += _accelleration * Time.deltaTime;
+        _velocity += _acceleration * Time.deltaTime;
         if (_velocity > _maxVelocity)
         {
             _velocity = _maxVelocity;

@@ -26,8 +26,8 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 	Vector3 _levelSelectOnPosition 	= new Vector3(0.0f, 40.0f, 15.0f);
 	Vector3 _levelSelectOffPosition 	= new Vector3(0.0f, -800.0f, 15.0f);
 
-	Vector3 _achivementsOnPosition 	= new Vector3 (0.0f, 40.0f, 15.0f);
-	Vector3 _achivementsOffPosition 	= new Vector3 (0.0f, -800.0f, 15.0f);
+	Vector3 _achievementsOnPosition 	= new Vector3 (0.0f, 40.0f, 15.0f);
+	Vector3 _achievementsOffPosition 	= new Vector3 (0.0f, -800.0f, 15.0f);
 
 	Vector3 _profileOnPosition 		= new Vector3(0.0f, 0.0f, 40.0f);
 	Vector3 _profileOffPosition 		= new Vector3(0.0f, 0.0f, 55.0f);
@@ -285,8 +285,8 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 	{
 		AudioController.Play("Page_Flip");
 		DisableButtons(optionsMenu.gameObject);
-		Vector3 _optionsSlideOffsetFrnt 		= new Vector3(550.0f, 0.0f, 45.0f);
-		yield return StartCoroutine(EaseInOutGUI(optionsMenu.gameObject, _optionsSlideOffsetFrnt, _pageMoveTime, EasingType.Quadratic));
+		Vector3 optionsSlideOffsetFront 		= new Vector3(550.0f, 0.0f, 45.0f);
+		yield return StartCoroutine(EaseInOutGUI(optionsMenu.gameObject, optionsSlideOffsetFront, _pageMoveTime, EasingType.Quadratic));
 
 		Vector3 tmp = optionsMenu.transform.position;
 		tmp.z = 60.0f;
@@ -362,9 +362,9 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		DisableButtons(mainMenu.gameObject);
 		DisableButtons(onSiteMenu.gameObject);
 		achievements.GetComponent<GUIAchievement>().UpdateAchievementEntriesWithProgress();
-		achievements.transform.position = _achivementsOffPosition;
+		achievements.transform.position = _achievementsOffPosition;
 		achievements.gameObject.SetActive(true);
-		yield return StartCoroutine(EaseInOutGUI(achievements.gameObject, _achivementsOnPosition, _pageMoveTime, EasingType.Quadratic));
+		yield return StartCoroutine(EaseInOutGUI(achievements.gameObject, _achievementsOnPosition, _pageMoveTime, EasingType.Quadratic));
 		currentState = GUIMainMenuStates.Achievements;
 		yield return null;
 	}
@@ -390,8 +390,8 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		DisableButtons(achievements.gameObject);
 		EnableButtons(mainMenu.gameObject);
 		EnableButtons(onSiteMenu.gameObject);
-		achievements.transform.position = _achivementsOnPosition;
-		yield return StartCoroutine(EaseInOutGUI(achievements.gameObject, _achivementsOffPosition, _pageMoveTime, EasingType.Quadratic));
+		achievements.transform.position = _achievementsOnPosition;
+		yield return StartCoroutine(EaseInOutGUI(achievements.gameObject, _achievementsOffPosition, _pageMoveTime, EasingType.Quadratic));
 		currentState = GUIMainMenuStates.MainMenu;
 		achievements.gameObject.SetActive(false);
 		yield return null;

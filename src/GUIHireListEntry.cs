@@ -54,7 +54,7 @@ public class GUIHireListEntry : MonoBehaviour
         loyaltyValueText.Commit();
         loyaltyRack.SetBarValue(actor.actorData.GetHonestyValue());
 
-        if (actor.isIngorable == false)
+        if (actor.isIgnorable == false)
         {
             ignoreButton.gameObject.SetActive(false);
         }

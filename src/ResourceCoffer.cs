@@ -21,11 +21,11 @@ public class ResourceCoffer : ResourcePile {
         base.Update();
     }
 
-    public override void TakeResourcesFromLabourer(ActorBehaviour actorToRecieve)
+    public override void TakeResourcesFromLabourer(ActorBehaviour labourer)
     {
-        int amountToGive = actorToRecieve.resourceAmount;
+        int amountToGive = labourer.resourceAmount;
 
-        actorToRecieve.TakeActorResources(amountToGive);
+        labourer.TakeActorResources(amountToGive);
 
         mission.CoinsMinted(amountToGive);
     }

@@ -149,7 +149,7 @@ public class ResourcePile : MonoBehaviour
         return false;
     }
 
-    public void GiveLabourerResources(ActorBehaviour actorToRecieve)
+    public void GiveLabourerResources(ActorBehaviour labourer)
     {
         int amountToGive = resourcePileData.resourceIncrements;
 
@@ -163,7 +163,7 @@ public class ResourcePile : MonoBehaviour
             amountToGive = resourceAmount;
         }
 
-        actorToRecieve.GiveActorResources(amountToGive, resourcePileData.resourceType);
+        labourer.GiveActorResources(amountToGive, resourcePileData.resourceType);
 
         resourceAmount -= amountToGive;
 
@@ -210,11 +210,11 @@ public class ResourcePile : MonoBehaviour
         return false;
     }
 
-    public virtual void TakeResourcesFromLabourer(ActorBehaviour actorToRecieve)
+    public virtual void TakeResourcesFromLabourer(ActorBehaviour labourer)
     {
-        int amountToGive = actorToRecieve.resourceAmount;
+        int amountToGive = labourer.resourceAmount;
 
-        actorToRecieve.TakeActorResources(amountToGive);
+        labourer.TakeActorResources(amountToGive);
 
         resourceAmount += amountToGive;
     }
@@ -237,7 +237,7 @@ public class ResourcePile : MonoBehaviour
         return true;
     }
 
-    public bool CanRecieveResourcesFromProduction(int amount)
+    public bool CanReceiveResourcesFromProduction(int amount)
     {
         if ((resourceAmount + amount) > resourcePileData.maxResources)
         {
@@ -246,7 +246,7 @@ public class ResourcePile : MonoBehaviour
         return true;
     }
 
-    public void RecieveResourcesFromProduction(int amount)
+    public void ReceiveResourcesFromProduction(int amount)
     {
         resourceAmount += amount;
     }

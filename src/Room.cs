@@ -223,7 +223,7 @@ public class Room : MonoBehaviour
 
 		bool hasInput = resourceInPile.CanUseResourcesForProduction() &&
 			(resourceInPile.resourcePileData.unlimitedResources || resourceInPile.resourceAmount >= roomData.resourcesUsed);
-		if (!hasInput || !resourceOutPile.CanRecieveResourcesFromProduction(roomData.resourcesProduced))
+		if (!hasInput || !resourceOutPile.CanReceiveResourcesFromProduction(roomData.resourcesProduced))
 		{
 			return;
 		}
@@ -243,7 +243,7 @@ public class Room : MonoBehaviour
 		}
 		else
 		{
-			resourceOutPile.RecieveResourcesFromProduction(roomData.resourcesProduced);
+			resourceOutPile.ReceiveResourcesFromProduction(roomData.resourcesProduced);
 			_resourcesProduced += roomData.resourcesProduced;
 		}
 	}
