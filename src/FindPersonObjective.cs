@@ -10,7 +10,7 @@ public class FindPersonObjective : Objective {
 	
 	public override string GetSecondaryText () {
 		string text = " ";
-		if (this.state == ObjectiveState.Active) {
+		if (state == ObjectiveState.Active) {
 			text = actorNameToFind + " not found";
 		} else {
 			text = actorNameToFind + " found";

@@ -544,6 +544,6 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	/// </summary>
 	void showPopupWithDelay()
 	{
-		confirmationPopup.ShowPopup("Success!",  "Your message has been posted!", this.gameObject);
+		confirmationPopup.ShowPopup("Success!",  "Your message has been posted!", gameObject);
 	}
 }

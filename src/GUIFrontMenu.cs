@@ -56,7 +56,7 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		{
 			currentState = GUIMainMenuStates.Profile;
 			// Other menu buttons are disabled until a profile exists
-			DisableButtons(this.mainMenu.gameObject);
+			DisableButtons(mainMenu.gameObject);
 			profileMenu.Activate();
 		}
 		// Active profile found: go straight to level select
@@ -64,10 +64,10 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		{
 			currentState = GUIMainMenuStates.ShowingLevelSelect;
 			profileMenu.transform.position = _profileOffPosition;
-			this.mainMenu.transform.position = _mainMenuOnPosition;
-			this.levelSelect.targetList.transform.localPosition =
-				new Vector3(ProfileManager.Instance.ActiveProfile.levelListXValue, this.levelSelect.targetList.transform.localPosition.y, this.levelSelect.targetList.transform.localPosition.z);
-			this.onSiteMenu.ActivateOnSite(true);
+			mainMenu.transform.position = _mainMenuOnPosition;
+			levelSelect.targetList.transform.localPosition =
+				new Vector3(ProfileManager.Instance.ActiveProfile.levelListXValue, levelSelect.targetList.transform.localPosition.y, levelSelect.targetList.transform.localPosition.z);
+			onSiteMenu.ActivateOnSite(true);
 		}
 
 		// Always turn off our options menu buttons here
@@ -88,8 +88,8 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 		//on main menu return, we want to show the level would be at the location it last viewed
 		if(ProfileManager.Instance.ActiveProfile != null)
 		{
-			this.levelSelect.targetList.transform.localPosition =
-				new Vector3(ProfileManager.Instance.ActiveProfile.levelListXValue, this.levelSelect.targetList.transform.localPosition.y, this.levelSelect.targetList.transform.localPosition.z);
+			levelSelect.targetList.transform.localPosition =
+				new Vector3(ProfileManager.Instance.ActiveProfile.levelListXValue, levelSelect.targetList.transform.localPosition.y, levelSelect.targetList.transform.localPosition.z);
 		}
 		allObjectivesAchievementChecker = GetComponent<AllObjectiveAchievementChecker>();
 		if(allObjectivesAchievementChecker != null)

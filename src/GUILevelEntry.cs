@@ -121,7 +121,7 @@ public class GUILevelEntry : MonoBehaviour
 		if(ProfileManager.Instance.ActiveProfile.levelProgress.Count == 0 && !levelObject.levelID.Contains("01"))
 		{
 			levelList.gameObject.GetComponent<GUILevelSelect>().frontMenu.DisableButtons(levelList.gameObject);
-			confirmationPopup.ShowPopup("First Time?", "We recommend you play Episode One first.\n\n Are you sure you want to play this Episode?", this.gameObject);
+			confirmationPopup.ShowPopup("First Time?", "We recommend you play Episode One first.\n\n Are you sure you want to play this Episode?", gameObject);
 	 	}
 		else
 		{

@@ -18,23 +18,23 @@ public class GUIObjectiveBar : MonoBehaviour
 
 	private void Start()
 	{
-		this.infoSprite = base.GetComponent<tk2dSprite>();
-		this.tabs = base.GetComponentsInChildren<GUIObjectiveTab>();
-		this.mission = Mission.GetMission();
-		this.guiController = Mission.GetGUIController();
+		infoSprite = GetComponent<tk2dSprite>();
+		tabs = GetComponentsInChildren<GUIObjectiveTab>();
+		mission = Mission.GetMission();
+		guiController = Mission.GetGUIController();
 
-		this.defaultTextScale = this.secondaryText.scale;
+		defaultTextScale = secondaryText.scale;
 
-		this.UpdateObjectives();
+		UpdateObjectives();
 	}
 
 	private void Update()
 	{
-		this.updateTimer -= Time.deltaTime;
-		if (this.updateTimer <= 0f)
+		updateTimer -= Time.deltaTime;
+		if (updateTimer <= 0f)
 		{
-			this.UpdateObjectives();
-			this.updateTimer = this.updateTime;
+			UpdateObjectives();
+			updateTimer = updateTime;
 		}
 	}
 
@@ -42,118 +42,118 @@ public class GUIObjectiveBar : MonoBehaviour
 	{
 		int num = 0;
 		bool flag = false;
-		for (int i = 0; i < this.mission.objectives.Length; i++)
+		for (int i = 0; i < mission.objectives.Length; i++)
 		{
-			Objective objective = this.mission.objectives[i];
+			Objective objective = mission.objectives[i];
 			if (objective.state == ObjectiveState.Active || objective.state == ObjectiveState.ReadyToCollect)
 			{
-				this.tabs[num].SetupForObjective(objective);
-				this.tabs[num].gameObject.SetActive(true);
+				tabs[num].SetupForObjective(objective);
+				tabs[num].gameObject.SetActive(true);
 				flag = true;
 				num++;
 			}
 		}
-		for (int j = num; j < this.tabs.Length; j++)
+		for (int j = num; j < tabs.Length; j++)
 		{
-			this.tabs[j].gameObject.SetActive(false);
-			this.tabs[j].objective = null;
+			tabs[j].gameObject.SetActive(false);
+			tabs[j].objective = null;
 		}
-		if (this.selectedObjective != null && this.selectedObjective.state != ObjectiveState.Active && this.selectedObjective.state != ObjectiveState.ReadyToCollect)
+		if (selectedObjective != null && selectedObjective.state != ObjectiveState.Active && selectedObjective.state != ObjectiveState.ReadyToCollect)
 		{
-			this.selectedObjective = null;
+			selectedObjective = null;
 		}
 		if (flag)
 		{
-			if (this.selectedObjective == null)
+			if (selectedObjective == null)
 			{
-				this.SetSelectedTab(this.tabs[num - 1]);
+				SetSelectedTab(tabs[num - 1]);
 			}
 			else
 			{
-				for (int k = 0; k < this.tabs.Length; k++)
+				for (int k = 0; k < tabs.Length; k++)
 				{
-					if (this.tabs[k].objective == this.selectedObjective)
+					if (tabs[k].objective == selectedObjective)
 					{
-						this.SetSelectedTab(this.tabs[k]);
+						SetSelectedTab(tabs[k]);
 					}
 				}
 			}
 		}
 		else
 		{
-			this.SetInfoForNoObjectives();
+			SetInfoForNoObjectives();
 		}
 	}
 
 	public void SetSelectedTab(GUIObjectiveTab tab)
 	{
-		for (int i = 0; i < this.tabs.Length; i++)
+		for (int i = 0; i < tabs.Length; i++)
 		{
-			if (this.tabs[i] == tab)
+			if (tabs[i] == tab)
 			{
-				this.tabs[i].SetSelected();
-				this.selectedObjective = tab.objective;
-				this.SetInfoForObjective(tab.objective);
+				tabs[i].SetSelected();
+				selectedObjective = tab.objective;
+				SetInfoForObjective(tab.objective);
 			}
 			else
 			{
-				this.tabs[i].SetDeselected();
+				tabs[i].SetDeselected();
 			}
 		}
 	}
 
 	public void SelectTabForObjective(Objective objective)
 	{
-		this.UpdateObjectives();
-		for (int i = 0; i < this.tabs.Length; i++)
+		UpdateObjectives();
+		for (int i = 0; i < tabs.Length; i++)
 		{
-			if (this.tabs[i].objective == objective)
+			if (tabs[i].objective == objective)
 			{
-				this.SetSelectedTab(this.tabs[i]);
+				SetSelectedTab(tabs[i]);
 			}
 		}
 	}
 
 	public void SetInfoForObjective(Objective objective)
 	{
-		this.secondaryText.text = objective.GetSecondaryText();
-		this.secondaryText.color = objective.GetTextColour();
-		if (this.secondaryText.text.Length > 25)
+		secondaryText.text = objective.GetSecondaryText();
+		secondaryText.color = objective.GetTextColour();
+		if (secondaryText.text.Length > 25)
 		{
-			this.secondaryText.scale = this.defaultTextScale * 0.8f;
+			secondaryText.scale = defaultTextScale * 0.8f;
 		}
-		else if (this.secondaryText.text.Length > 20)
+		else if (secondaryText.text.Length > 20)
 		{
-			this.secondaryText.scale = this.defaultTextScale * 0.9f;
+			secondaryText.scale = defaultTextScale * 0.9f;
 		}
 		else
 		{
-			this.secondaryText.scale = this.defaultTextScale;
+			secondaryText.scale = defaultTextScale;
 		}
-		this.secondaryText.Commit();
+		secondaryText.Commit();
 
 		Color color = objective.GetColour();
-		this.infoSprite.color = new Color((float)color.r / 255f, (float)color.g / 255f, (float)color.b / 255f, 1f);
+		infoSprite.color = new Color((float)color.r / 255f, (float)color.g / 255f, (float)color.b / 255f, 1f);
 	}
 
 	public void SetInfoForNoObjectives()
 	{
-		this.secondaryText.text = "You have no Objectives.";
-		this.secondaryText.color = Color.white;
-		this.secondaryText.scale = this.defaultTextScale;
-		this.secondaryText.Commit();
+		secondaryText.text = "You have no Objectives.";
+		secondaryText.color = Color.white;
+		secondaryText.scale = defaultTextScale;
+		secondaryText.Commit();
 
 		Color color = new Color(238f, 46f, 21f);
-		this.infoSprite.color = new Color(color.r / 255f, color.g / 255f, color.b / 255f, 1f);
+		infoSprite.color = new Color(color.r / 255f, color.g / 255f, color.b / 255f, 1f);
 	}
 
 	public void TabButtonPressed()
 	{
-		if (this.selectedObjective == null)
+		if (selectedObjective == null)
 		{
 			return;
 		}
 
-		this.guiController.ShowObjectiveInfoForFlag(this.selectedObjective);
+		guiController.ShowObjectiveInfoForFlag(selectedObjective);
 	}
 }

@@ -12,8 +12,8 @@ public class GUIObjectiveComplete : MonoBehaviour
 
 	private void Start()
 	{
-		this._mission = Mission.GetMission();
-		this._defaultPosition = base.transform.localPosition;
+		_mission = Mission.GetMission();
+		_defaultPosition = transform.localPosition;
 	}
 
 	private void Update()
@@ -24,18 +24,18 @@ public class GUIObjectiveComplete : MonoBehaviour
 	{
 		_objective = objective;
 
-		this.titleText.text = "Objective Complete!";
-		this.titleText.Commit();
+		titleText.text = "Objective Complete!";
+		titleText.Commit();
 
-		this.messageText.text = "You have completed the objective:\n\n" + this._objective.GetPrimaryText() + "\n\n Well Done!";
-		this.messageText.Commit();
+		messageText.text = "You have completed the objective:\n\n" + _objective.GetPrimaryText() + "\n\n Well Done!";
+		messageText.Commit();
 	}
 
 	public void Show()
 	{
-		base.transform.localPosition = new Vector3(0f, 400f, 10f);
-		base.gameObject.SetActive(true);
-		this._mission.Pause(false);
+		transform.localPosition = new Vector3(0f, 400f, 10f);
+		gameObject.SetActive(true);
+		_mission.Pause(false);
 
 		AudioController.Play("Objective_Complete");
 	}
@@ -44,14 +44,14 @@ public class GUIObjectiveComplete : MonoBehaviour
 	{
 		_mission.CollectObjective(_objective);
 
-		base.transform.localPosition = _defaultPosition;
-		base.gameObject.SetActive(false);
-		this._mission.Unpause();
+		transform.localPosition = _defaultPosition;
+		gameObject.SetActive(false);
+		_mission.Unpause();
 	}
 
 	private void OKButtonPressed()
 	{
-		this.Hide();
+		Hide();
 	}
 
 	private void FadeButtonPressed()

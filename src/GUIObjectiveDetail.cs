@@ -18,28 +18,28 @@ public class GUIObjectiveDetail : MonoBehaviour
 
 	private void Update()
 	{
-		this._objectiveUpdateTimer -= Time.deltaTime;
-		if (this._objectiveUpdateTimer <= 0f)
+		_objectiveUpdateTimer -= Time.deltaTime;
+		if (_objectiveUpdateTimer <= 0f)
 		{
-			this.UpdateText();
-			this._objectiveUpdateTimer = this._objectiveUpdateTime;
+			UpdateText();
+			_objectiveUpdateTimer = _objectiveUpdateTime;
 		}
 	}
 
 	public void SetupForObjective(Objective objective)
 	{
-		this._objective = objective;
-		this._objectiveUpdateTimer = this._objectiveUpdateTime;
-		this.UpdateText();
+		_objective = objective;
+		_objectiveUpdateTimer = _objectiveUpdateTime;
+		UpdateText();
 	}
 
 	private void UpdateText()
 	{
-		if (this._objective == null)
+		if (_objective == null)
 		{
 			return;
 		}
-		this.objectiveText.text = this._objective.GetDescriptionText();
-		this.objectiveText.Commit();
+		objectiveText.text = _objective.GetDescriptionText();
+		objectiveText.Commit();
 	}
 }

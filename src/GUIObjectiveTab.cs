@@ -10,8 +10,8 @@ public class GUIObjectiveTab : MonoBehaviour
 
 	private void Start()
 	{
-		this.parentBar = base.transform.parent.GetComponent<GUIObjectiveBar>();
-		this.mission = Mission.GetMission();
+		parentBar = transform.parent.GetComponent<GUIObjectiveBar>();
+		mission = Mission.GetMission();
 	}
 
 	private void Update()
@@ -20,16 +20,16 @@ public class GUIObjectiveTab : MonoBehaviour
 
 	public void SetupForObjective(Objective obj)
 	{
-		this.objective = obj;
-		if (this.tabSprite == null)
+		objective = obj;
+		if (tabSprite == null)
 		{
-			this.tabSprite = base.GetComponent<tk2dSprite>();
+			tabSprite = GetComponent<tk2dSprite>();
 		}
 
-		Color color = this.objective.GetColour();
-		this.tabSprite.color = new Color(color.r / 255f, color.g / 255f, color.b / 255f, 1f);
+		Color color = objective.GetColour();
+		tabSprite.color = new Color(color.r / 255f, color.g / 255f, color.b / 255f, 1f);
 
-		this.iconSprite.spriteId = this.iconSprite.GetSpriteIdByName(this.objective.GetIconSpriteID());
+		iconSprite.spriteId = iconSprite.GetSpriteIdByName(objective.GetIconSpriteID());
 	}
 
 	public void TabButtonPressed()
@@ -38,20 +38,20 @@ public class GUIObjectiveTab : MonoBehaviour
 		{
 			return;
 		}
-		this.parentBar.SetSelectedTab(this);
+		parentBar.SetSelectedTab(this);
 	}
 
 	public void SetSelected()
 	{
-		Vector3 localPosition = base.transform.localPosition;
+		Vector3 localPosition = transform.localPosition;
 		localPosition.z = -1f;
-		base.transform.localPosition = localPosition;
+		transform.localPosition = localPosition;
 	}
 
 	public void SetDeselected()
 	{
-		Vector3 localPosition = base.transform.localPosition;
+		Vector3 localPosition = transform.localPosition;
 		localPosition.z = 1f;
-		base.transform.localPosition = localPosition;
+		transform.localPosition = localPosition;
 	}
 }

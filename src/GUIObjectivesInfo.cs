@@ -28,48 +28,48 @@ public class GUIObjectivesInfo : StateMachineBehaviourEx
 
 	private void Start()
 	{
-		this._guiController = Mission.GetGUIController();
+		_guiController = Mission.GetGUIController();
 
-		this._objectiveDetailOffscreenPosition.x = GUIUtils.ConvertXPosition(-1500f);
-		this._objectiveListOffscreenPosition.x = GUIUtils.ConvertXPosition(1500f);
+		_objectiveDetailOffscreenPosition.x = GUIUtils.ConvertXPosition(-1500f);
+		_objectiveListOffscreenPosition.x = GUIUtils.ConvertXPosition(1500f);
 
-		this.transform.localPosition = GUIUtils.GetDefaultRightPagePosition();
+		transform.localPosition = GUIUtils.GetDefaultRightPagePosition();
 
-		this.detailPage.transform.localPosition = this._objectiveDetailOffscreenPosition;
-		this.detailPage.gameObject.SetActive(false);
+		detailPage.transform.localPosition = _objectiveDetailOffscreenPosition;
+		detailPage.gameObject.SetActive(false);
 
-		this.currentState = GUIObjectivesInfoStates.Idle;
+		currentState = GUIObjectivesInfoStates.Idle;
 	}
 
 	public void SetupObjectivesInfo()
 	{
-		this.objectivesList.ResetList();
+		objectivesList.ResetList();
 
-		this.currentState = GUIObjectivesInfoStates.Idle;
-		this._objective = null;
+		currentState = GUIObjectivesInfoStates.Idle;
+		_objective = null;
 	}
 
 	public void ShowObjectiveDetail(Objective obj, bool moveInstant)
 	{
-		if (this._objective != null && obj.name.CompareTo (_objective.name) == 0)
+		if (_objective != null && obj.name.CompareTo (_objective.name) == 0)
 		{
 			return;
 		}
-		this._objective = obj;
-		this.detailPage.SetupForObjective(this._objective);
+		_objective = obj;
+		detailPage.SetupForObjective(_objective);
 
-		this._doDetailMovementInstant = moveInstant;
+		_doDetailMovementInstant = moveInstant;
 
-		if (this._doDetailMovementInstant)
+		if (_doDetailMovementInstant)
 		{
-			this.currentState = GUIObjectivesInfoStates.Idle;
+			currentState = GUIObjectivesInfoStates.Idle;
 		}
-		else if ((GUIObjectivesInfoStates)this.currentState == GUIObjectivesInfoStates.Detail)
+		else if ((GUIObjectivesInfoStates)currentState == GUIObjectivesInfoStates.Detail)
 		{
-			this._hideDetailSelected = true;
+			_hideDetailSelected = true;
 		}
 
-		this._detailSelected = true;
+		_detailSelected = true;
 	}
 
 	public void Show()
@@ -84,77 +84,77 @@ public class GUIObjectivesInfo : StateMachineBehaviourEx
 
 	public void HideObjectiveDetail()
 	{
-		if ((GUIObjectivesInfoStates)this.currentState != GUIObjectivesInfoStates.Detail)
+		if ((GUIObjectivesInfoStates)currentState != GUIObjectivesInfoStates.Detail)
 		{
 			return;
 		}
-		this._objective = null;
+		_objective = null;
 
-		this._hideDetailSelected = true;
+		_hideDetailSelected = true;
 	}
 
 	public void CloseButtonPressed()
 	{
-		if ((GUIObjectivesInfoStates)this.currentState != GUIObjectivesInfoStates.Idle)
+		if ((GUIObjectivesInfoStates)currentState != GUIObjectivesInfoStates.Idle)
 		{
 			return;
 		}
 
-		this._exitSelected = true;
+		_exitSelected = true;
 	}
 
 	public void DetailCloseButtonPressed()
 	{
-		this.HideObjectiveDetail();
+		HideObjectiveDetail();
 	}
 
 	private void Idle_EnterState()
 	{
-		this.detailPage.transform.localPosition = this._objectiveDetailOffscreenPosition;
-		this.detailPage.gameObject.SetActive(false);
+		detailPage.transform.localPosition = _objectiveDetailOffscreenPosition;
+		detailPage.gameObject.SetActive(false);
 
-		this.objectiveListPage.transform.localPosition = this._objectiveListOnscreenPosition;
-		this.objectiveListPage.gameObject.SetActive(true);
+		objectiveListPage.transform.localPosition = _objectiveListOnscreenPosition;
+		objectiveListPage.gameObject.SetActive(true);
 	}
 
 	private void Idle_Update()
 	{
-		if (this._detailSelected)
+		if (_detailSelected)
 		{
-			this._detailSelected = false;
-			this.currentState = GUIObjectivesInfoStates.ShowingDetail;
+			_detailSelected = false;
+			currentState = GUIObjectivesInfoStates.ShowingDetail;
 		}
 
-		if (this._exitSelected)
+		if (_exitSelected)
 		{
-			this._exitSelected = false;
-			this._guiController.HideObjectivesInfo();
+			_exitSelected = false;
+			_guiController.HideObjectivesInfo();
 		}
 
-		this.objectivesList.UpdateListMovement();
+		objectivesList.UpdateListMovement();
 	}
 
 	private IEnumerator ShowingDetail_EnterState()
 	{
 		AudioController.Play("Page_Flip");
 
-		this.detailPage.gameObject.SetActive(true);
-		this.detailPage.SetupForObjective(this._objective);
+		detailPage.gameObject.SetActive(true);
+		detailPage.SetupForObjective(_objective);
 
-		if (!this._doDetailMovementInstant)
+		if (!_doDetailMovementInstant)
 		{
-			base.StartCoroutine(GUIController.EaseInOutGUI(this.objectiveListPage, this._objectiveListOffscreenPosition, this._detailMoveTime, EasingType.Quadratic));
-			yield return base.StartCoroutine(GUIController.EaseInOutGUI(this.detailPage.gameObject, this._objectiveDetailOnscreenPosition, this._detailMoveTime, EasingType.Quadratic));
+			StartCoroutine(GUIController.EaseInOutGUI(objectiveListPage, _objectiveListOffscreenPosition, _detailMoveTime, EasingType.Quadratic));
+			yield return StartCoroutine(GUIController.EaseInOutGUI(detailPage.gameObject, _objectiveDetailOnscreenPosition, _detailMoveTime, EasingType.Quadratic));
 		}
 		else
 		{
-			this.objectiveListPage.transform.localPosition = this._objectiveListOffscreenPosition;
-			this.detailPage.gameObject.transform.localPosition = this._objectiveDetailOnscreenPosition;
+			objectiveListPage.transform.localPosition = _objectiveListOffscreenPosition;
+			detailPage.gameObject.transform.localPosition = _objectiveDetailOnscreenPosition;
 
-			this._doDetailMovementInstant = false;
+			_doDetailMovementInstant = false;
 		}
 
-		this.currentState = GUIObjectivesInfoStates.Detail;
+		currentState = GUIObjectivesInfoStates.Detail;
 	}
 
 	private IEnumerator Detail_EnterState()
@@ -164,10 +164,10 @@ public class GUIObjectivesInfo : StateMachineBehaviourEx
 
 	private void Detail_Update()
 	{
-		if (this._hideDetailSelected)
+		if (_hideDetailSelected)
 		{
-			this._hideDetailSelected = false;
-			this.currentState = GUIObjectivesInfoStates.HidingDetail;
+			_hideDetailSelected = false;
+			currentState = GUIObjectivesInfoStates.HidingDetail;
 		}
 	}
 
@@ -175,12 +175,12 @@ public class GUIObjectivesInfo : StateMachineBehaviourEx
 	{
 		AudioController.Play("Page_Flip");
 
-		base.StartCoroutine(GUIController.EaseInOutGUI(this.objectiveListPage, this._objectiveListOnscreenPosition, this._detailMoveTime, EasingType.Quadratic));
-		yield return base.StartCoroutine(GUIController.EaseInOutGUI(this.detailPage.gameObject, this._objectiveDetailOffscreenPosition, this._detailMoveTime, EasingType.Quadratic));
+		StartCoroutine(GUIController.EaseInOutGUI(objectiveListPage, _objectiveListOnscreenPosition, _detailMoveTime, EasingType.Quadratic));
+		yield return StartCoroutine(GUIController.EaseInOutGUI(detailPage.gameObject, _objectiveDetailOffscreenPosition, _detailMoveTime, EasingType.Quadratic));
 
-		this.detailPage.gameObject.SetActive(false);
+		detailPage.gameObject.SetActive(false);
 
-		this.currentState = GUIObjectivesInfoStates.Idle;
+		currentState = GUIObjectivesInfoStates.Idle;
 	}
 
 	private void HidingDetail_ExitState()

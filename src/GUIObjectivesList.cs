@@ -11,7 +11,7 @@ public class GUIObjectivesList : GUIList
 
 	private void Start()
 	{
-		this._mission = Mission.GetMission();
+		_mission = Mission.GetMission();
 		for (int i = 0; i < entryArray.Length; i++)
 		{
 			entryArray[i].gameObject.SetActive(false);
@@ -24,31 +24,31 @@ public class GUIObjectivesList : GUIList
 
 	public void DetailButtonPressed(tk2dButton origin)
 	{
-		if (!this._isInteractive)
+		if (!_isInteractive)
 		{
 			return;
 		}
 		GUIObjectivesListEntry entry = null;
-		for (int i = 0; i < this.entryArray.Length; i++)
+		for (int i = 0; i < entryArray.Length; i++)
 		{
-			if (this.entryArray[i] == origin.gameObject.transform.parent.GetComponent<GUIObjectivesListEntry>())
+			if (entryArray[i] == origin.gameObject.transform.parent.GetComponent<GUIObjectivesListEntry>())
 			{
-				entry = this.entryArray[i];
+				entry = entryArray[i];
 			}
 		}
 		if (entry != null)
 		{
-			this.objectivesInfo.ShowObjectiveDetail(entry.GetComponent<GUIObjectivesListEntry>().objective, false);
+			objectivesInfo.ShowObjectiveDetail(entry.GetComponent<GUIObjectivesListEntry>().objective, false);
 		}
 	}
 
 	public void ResetList()
 	{
-		this._isInteractive = true;
+		_isInteractive = true;
 		List<Objective> tempObjectives = new List<Objective>();
-		for (int i = 0; i < this._mission.objectives.Length; i++)
+		for (int i = 0; i < _mission.objectives.Length; i++)
 		{
-			Objective objective = this._mission.objectives[i];
+			Objective objective = _mission.objectives[i];
 			if (objective.state != ObjectiveState.Inactive && objective.state != ObjectiveState.ReadyToActivate)
 			{
 				tempObjectives.Add(objective);
@@ -59,9 +59,9 @@ public class GUIObjectivesList : GUIList
 
 		GUIObjectivesListEntry lastShowingEntry = null;
 		int maxRange = 0;
-		for (int j = 0; j < this.entryArray.Length; j++)
+		for (int j = 0; j < entryArray.Length; j++)
 		{
-			GUIObjectivesListEntry listEntry = this.entryArray[j];
+			GUIObjectivesListEntry listEntry = entryArray[j];
 			if (j < tempObjectives.Count)
 			{
 				listEntry.gameObject.SetActive(true);
@@ -76,15 +76,15 @@ public class GUIObjectivesList : GUIList
 		}
 		if (lastShowingEntry != null)
 		{
-			this.bottomSprite.transform.localPosition = new Vector3(this.bottomSprite.transform.localPosition.x, lastShowingEntry.transform.localPosition.y - 128f, this.bottomSprite.transform.localPosition.z);
-			this._maximumLocalPosition = (float)maxRange * 200f;
-			this.emptyEntry.SetActive(false);
+			bottomSprite.transform.localPosition = new Vector3(bottomSprite.transform.localPosition.x, lastShowingEntry.transform.localPosition.y - 128f, bottomSprite.transform.localPosition.z);
+			_maximumLocalPosition = (float)maxRange * 200f;
+			emptyEntry.SetActive(false);
 		}
 		else
 		{
-			this.emptyEntry.SetActive(true);
-			this.bottomSprite.transform.localPosition = new Vector3(this.bottomSprite.transform.localPosition.x, this.emptyEntry.transform.localPosition.y - 128f, this.bottomSprite.transform.localPosition.z);
-			this._maximumLocalPosition = 0f;
+			emptyEntry.SetActive(true);
+			bottomSprite.transform.localPosition = new Vector3(bottomSprite.transform.localPosition.x, emptyEntry.transform.localPosition.y - 128f, bottomSprite.transform.localPosition.z);
+			_maximumLocalPosition = 0f;
 		}
 	}
 }

@@ -22,40 +22,40 @@ public class GUIObjectivesListEntry : MonoBehaviour
 		{
 			return;
 		}
-		this._updateTimer -= Time.deltaTime;
-		if (this._updateTimer <= 0f)
+		_updateTimer -= Time.deltaTime;
+		if (_updateTimer <= 0f)
 		{
-			this.UpdateObjective();
-			this._updateTimer = this._updateTime;
+			UpdateObjective();
+			_updateTimer = _updateTime;
 		}
 	}
 
 	public void SetupForObjective(Objective obj)
 	{
-		this.objective = obj;
-		this.UpdateObjective();
+		objective = obj;
+		UpdateObjective();
 	}
 
 	public void UpdateObjective()
 	{
-		if (this.objective == null)
+		if (objective == null)
 		{
 			return;
 		}
-		objectiveTitleText.text = this.objective.GetPrimaryText();
+		objectiveTitleText.text = objective.GetPrimaryText();
 		objectiveTitleText.Commit();
-		objectiveDescriptionText.text = this.objective.GetSecondaryText();
+		objectiveDescriptionText.text = objective.GetSecondaryText();
 		objectiveDescriptionText.Commit();
 
-		if (this.objective.state == ObjectiveState.Finalised || this.objective.state == ObjectiveState.ReadyToSpawn)
+		if (objective.state == ObjectiveState.Finalised || objective.state == ObjectiveState.ReadyToSpawn)
 		{
-			this.detailButton.gameObject.SetActive(false);
-			this.tickSprite.gameObject.SetActive(true);
+			detailButton.gameObject.SetActive(false);
+			tickSprite.gameObject.SetActive(true);
 		}
 		else
 		{
-			this.detailButton.gameObject.SetActive(true);
-			this.tickSprite.gameObject.SetActive(false);
+			detailButton.gameObject.SetActive(true);
+			tickSprite.gameObject.SetActive(false);
 		}
 	}
 }

@@ -8,8 +8,8 @@ public class GUIPauseMenu : MonoBehaviour
 
 	private void Start()
 	{
-		this._mission = Mission.GetMission();
-		_defaultPosition = base.transform.localPosition;
+		_mission = Mission.GetMission();
+		_defaultPosition = transform.localPosition;
 	}
 
 	private void Update()
@@ -18,15 +18,15 @@ public class GUIPauseMenu : MonoBehaviour
 
 	public void Show()
 	{
-		base.transform.localPosition = new Vector3(0f, 400f, 10f);
-		base.gameObject.SetActive(true);
-		this._mission.Pause(true);
+		transform.localPosition = new Vector3(0f, 400f, 10f);
+		gameObject.SetActive(true);
+		_mission.Pause(true);
 	}
 
 	public void Hide()
 	{
-		base.transform.localPosition = _defaultPosition;
-		this._mission.Unpause();
+		transform.localPosition = _defaultPosition;
+		_mission.Unpause();
 	}
 
 	private void ResetMissionButtonPressed()
@@ -41,7 +41,7 @@ public class GUIPauseMenu : MonoBehaviour
 
 	private void ExitButtonPressed()
 	{
-		this.Hide();
+		Hide();
 	}
 
 	private void FadeButtonPressed()

@@ -9,12 +9,12 @@ public class GUIPopup : MonoBehaviour
 
 	private void Start()
 	{
-		base.transform.localPosition = new Vector3(0f, 400f, base.transform.localPosition.z);
-		base.gameObject.SetActive(false);
+		transform.localPosition = new Vector3(0f, 400f, transform.localPosition.z);
+		gameObject.SetActive(false);
 
-		this.textTextMesh.formatting = true;
-		this.textTextMesh.wordWrapWidth = 220000;
-		this.textTextMesh.Commit();
+		textTextMesh.formatting = true;
+		textTextMesh.wordWrapWidth = 220000;
+		textTextMesh.Commit();
 	}
 
 	private void Update()
@@ -23,45 +23,45 @@ public class GUIPopup : MonoBehaviour
 
 	public void ShowPopup(string title, string text, GameObject target)
 	{
-		base.gameObject.SetActive(true);
-		this.titleTextMesh.text = title;
-		this.titleTextMesh.Commit();
-		this.textTextMesh.text = text;
-		this.textTextMesh.Commit();
-		this.targetGameObject = target;
+		gameObject.SetActive(true);
+		titleTextMesh.text = title;
+		titleTextMesh.Commit();
+		textTextMesh.text = text;
+		textTextMesh.Commit();
+		targetGameObject = target;
 	}
 
 	public void HidePopup()
 	{
 		targetGameObject = null;
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void OKButtonPressed()
 	{
-		if (this.targetGameObject == null)
+		if (targetGameObject == null)
 		{
 			return;
 		}
-		this.targetGameObject.SendMessage("PopupOK");
+		targetGameObject.SendMessage("PopupOK");
 	}
 
 	private void YesButtonPressed()
 	{
-		if (this.targetGameObject == null)
+		if (targetGameObject == null)
 		{
 			return;
 		}
-		this.targetGameObject.SendMessage("PopupYes");
+		targetGameObject.SendMessage("PopupYes");
 	}
 
 	private void NoButtonPressed()
 	{
-		if (this.targetGameObject == null)
+		if (targetGameObject == null)
 		{
 			return;
 		}
-		this.targetGameObject.SendMessage("PopupNo");
+		targetGameObject.SendMessage("PopupNo");
 	}
 
 	private void FadeButtonPressed()

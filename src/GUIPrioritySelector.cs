@@ -19,8 +19,8 @@ public class GUIPrioritySelector : MonoBehaviour
 
 	public void SetupForActor(ActorBehaviour actor)
 	{
-		this._actor = actor;
-		this.SetSelectionForRoomType(this._actor.labourerRoomPriority);
+		_actor = actor;
+		SetSelectionForRoomType(_actor.labourerRoomPriority);
 	}
 
 	private void Update()
@@ -35,37 +35,37 @@ public class GUIPrioritySelector : MonoBehaviour
 			return;
 		}
 
-		this.SetSelectionForRoomType(button.roomType);
-		this._actor.labourerRoomPriority = button.roomType;
+		SetSelectionForRoomType(button.roomType);
+		_actor.labourerRoomPriority = button.roomType;
 	}
 
 	private void SetSelectionForRoomType(RoomType roomType)
 	{
-		Vector3 selectionPosition = this.selectionSprite.transform.position;
+		Vector3 selectionPosition = selectionSprite.transform.position;
 		if (roomType == RoomType.None)
 		{
-			selectionPosition = this.noneButton.transform.position;
+			selectionPosition = noneButton.transform.position;
 		}
 		else if (roomType == RoomType.MintOffice)
 		{
-			selectionPosition = this.mintOfficeButton.transform.position;
+			selectionPosition = mintOfficeButton.transform.position;
 		}
 		else if (roomType == RoomType.MeltingHouse)
 		{
-			selectionPosition = this.meltingHouseButton.transform.position;
+			selectionPosition = meltingHouseButton.transform.position;
 		}
 		else if (roomType == RoomType.BeatingHouse)
 		{
-			selectionPosition = this.beatingHouseButton.transform.position;
+			selectionPosition = beatingHouseButton.transform.position;
 		}
 		else if (roomType == RoomType.BlankingHouse)
 		{
-			selectionPosition = this.blankingHouseButton.transform.position;
+			selectionPosition = blankingHouseButton.transform.position;
 		}
 		else if (roomType == RoomType.CoiningHouse)
 		{
-			selectionPosition = this.coiningHouseButton.transform.position;
+			selectionPosition = coiningHouseButton.transform.position;
 		}
-		this.selectionSprite.transform.position = selectionPosition;
+		selectionSprite.transform.position = selectionPosition;
 	}
 }

@@ -17,13 +17,13 @@ public class GUIRepairPointer : MonoBehaviour
 
 	private void Start()
 	{
-		this.guiCamera = Mission.GetGUIController().guiCamera;
-		this.gameCamera = Mission.GetGameCamera().camera;
+		guiCamera = Mission.GetGUIController().guiCamera;
+		gameCamera = Mission.GetGameCamera().camera;
 
-		this.rightXPosition = base.transform.parent.transform.position.x + GUIUtils.ConvertXPosition(615f);
-		this.leftXPosition = base.transform.parent.transform.position.x + GUIUtils.ConvertXPosition(-615f);
+		rightXPosition = transform.parent.transform.position.x + GUIUtils.ConvertXPosition(615f);
+		leftXPosition = transform.parent.transform.position.x + GUIUtils.ConvertXPosition(-615f);
 
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void Awake()
@@ -33,80 +33,80 @@ public class GUIRepairPointer : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if (this._target != null && this._target.repairIconAnchor != null)
+		if (_target != null && _target.repairIconAnchor != null)
 		{
-			float scale = this.guiCamera.orthographicSize / this.gameCamera.orthographicSize;
+			float scale = guiCamera.orthographicSize / gameCamera.orthographicSize;
 
-			Vector3 roomPosition = this._target.repairIconAnchor.transform.position;
-			float roomX = roomPosition.x - this.gameCamera.transform.position.x;
+			Vector3 roomPosition = _target.repairIconAnchor.transform.position;
+			float roomX = roomPosition.x - gameCamera.transform.position.x;
 			roomX *= scale;
-			float roomY = roomPosition.y - (this.gameCamera.transform.position.y - this.gameCamera.orthographicSize);
+			float roomY = roomPosition.y - (gameCamera.transform.position.y - gameCamera.orthographicSize);
 			roomY *= scale;
-			Vector3 point = new Vector3(roomX, roomY, this.transform.localPosition.z);
+			Vector3 point = new Vector3(roomX, roomY, transform.localPosition.z);
 
-			Vector3 delta = point - this.transform.parent.position;
-			Vector3 arrowPosition = this.transform.position;
-			arrowPosition.y = this.transform.parent.position.y + point.y;
+			Vector3 delta = point - transform.parent.position;
+			Vector3 arrowPosition = transform.position;
+			arrowPosition.y = transform.parent.position.y + point.y;
 			arrowPosition.x = point.x;
 
-			float maxPosition = this.leftXPosition - this.arrowSprite.transform.localPosition.x;
-			float minPosition = this.rightXPosition - this.arrowSprite.transform.localPosition.x;
+			float maxPosition = leftXPosition - arrowSprite.transform.localPosition.x;
+			float minPosition = rightXPosition - arrowSprite.transform.localPosition.x;
 
 			arrowPosition.x = Mathf.Clamp(arrowPosition.x, maxPosition, minPosition);
 
-			if (delta.x > this.rightXPosition)
+			if (delta.x > rightXPosition)
 			{
-				this._arrowTargetPosition = new Vector3(62f, 0f, 0f);
+				_arrowTargetPosition = new Vector3(62f, 0f, 0f);
 			}
-			else if (delta.x < this.leftXPosition)
+			else if (delta.x < leftXPosition)
 			{
-				this._arrowTargetPosition = new Vector3(-62f, 0f, 0f);
+				_arrowTargetPosition = new Vector3(-62f, 0f, 0f);
 			}
 			else
 			{
-				this._arrowTargetPosition = new Vector3(0f, 0f, 0f);
+				_arrowTargetPosition = new Vector3(0f, 0f, 0f);
 			}
 
-			this.transform.position = arrowPosition;
+			transform.position = arrowPosition;
 
-			Vector3 arrowPos = this.arrowSprite.transform.localPosition;
-			if (arrowPos != this._arrowTargetPosition)
+			Vector3 arrowPos = arrowSprite.transform.localPosition;
+			if (arrowPos != _arrowTargetPosition)
 			{
-				float arrowMove = this._arrowMoveSpeed * Time.deltaTime;
-				if (arrowPos.x < this._arrowTargetPosition.x)
+				float arrowMove = _arrowMoveSpeed * Time.deltaTime;
+				if (arrowPos.x < _arrowTargetPosition.x)
 				{
 					arrowPos.x += arrowMove;
-					if (arrowPos.x >= this._arrowTargetPosition.x)
+					if (arrowPos.x >= _arrowTargetPosition.x)
 					{
-						arrowPos = this._arrowTargetPosition;
+						arrowPos = _arrowTargetPosition;
 					}
 				}
 
-				if (arrowPos.x > this._arrowTargetPosition.x)
+				if (arrowPos.x > _arrowTargetPosition.x)
 				{
 					arrowPos.x -= arrowMove;
-					if (arrowPos.x <= this._arrowTargetPosition.x)
+					if (arrowPos.x <= _arrowTargetPosition.x)
 					{
-						arrowPos = this._arrowTargetPosition;
+						arrowPos = _arrowTargetPosition;
 					}
 				}
 			}
 
-			this.arrowSprite.transform.localPosition = arrowPos;
+			arrowSprite.transform.localPosition = arrowPos;
 
 			if (arrowPos.x > 0f)
 			{
-				this.arrowSprite.transform.localScale = new Vector3(1f, 1f, 1f);
+				arrowSprite.transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 			else if (arrowPos.x < 0f)
 			{
-				this.arrowSprite.transform.localScale = new Vector3(-1f, 1f, 1f);
+				arrowSprite.transform.localScale = new Vector3(-1f, 1f, 1f);
 			}
 		}
 	}
 
 	public void UpdateTarget(Room targetRoom)
 	{
-		this._target = targetRoom;
+		_target = targetRoom;
 	}
 }

@@ -16,53 +16,53 @@ public class GUIRoomDescription : MonoBehaviour
 
 	private void Start()
 	{
-		this.descriptionText.formatting = true;
-		this.descriptionText.wordWrapWidth = 220000;
-		this.descriptionText.Commit();
+		descriptionText.formatting = true;
+		descriptionText.wordWrapWidth = 220000;
+		descriptionText.Commit();
 	}
 
 	private void Update()
 	{
-		this._updateTimer -= Time.deltaTime;
-		if (this._updateTimer <= 0f)
+		_updateTimer -= Time.deltaTime;
+		if (_updateTimer <= 0f)
 		{
-			this.UpdateText();
-			this._updateTimer = this._updateTime;
+			UpdateText();
+			_updateTimer = _updateTime;
 		}
 	}
 
 	public void SetupForRoom(Room room)
 	{
-		this._room = room;
-		this.UpdateText();
+		_room = room;
+		UpdateText();
 	}
 
 	private void UpdateText()
 	{
-		this.nameText.text = this._room.roomData.displayName;
-		this.nameText.Commit();
+		nameText.text = _room.roomData.displayName;
+		nameText.Commit();
 
-		this.descriptionText.text = this._room.roomData.roomInfoDescription;
-		this.descriptionText.Commit();
+		descriptionText.text = _room.roomData.roomInfoDescription;
+		descriptionText.Commit();
 
-		if (this._room.roomFunctionType == RoomFunctionType.Process)
+		if (_room.roomFunctionType == RoomFunctionType.Process)
 		{
 			baseEfficiencyText.transform.parent.gameObject.SetActive(true);
 			currentEfficiencyText.transform.parent.gameObject.SetActive(true);
 			resourcesProducedText.transform.parent.gameObject.SetActive(true);
 			resourcesLostText.transform.parent.gameObject.SetActive(true);
 
-			this.baseEfficiencyText.text = this._room.roomData.baseEfficiency.ToString();
-			this.baseEfficiencyText.Commit();
+			baseEfficiencyText.text = _room.roomData.baseEfficiency.ToString();
+			baseEfficiencyText.Commit();
 
-			this.currentEfficiencyText.text = this._room.GetCurrentEfficiency().ToString();
-			this.currentEfficiencyText.Commit();
+			currentEfficiencyText.text = _room.GetCurrentEfficiency().ToString();
+			currentEfficiencyText.Commit();
 
-			this.resourcesProducedText.text = this._room.GetResourcesProduced().ToString();
-			this.resourcesProducedText.Commit();
+			resourcesProducedText.text = _room.GetResourcesProduced().ToString();
+			resourcesProducedText.Commit();
 
-			this.resourcesLostText.text = this._room.GetResourcesLost().ToString();
-			this.resourcesLostText.Commit();
+			resourcesLostText.text = _room.GetResourcesLost().ToString();
+			resourcesLostText.Commit();
 		}
 		else
 		{

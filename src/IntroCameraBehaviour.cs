@@ -9,7 +9,7 @@ public class IntroCameraBehaviour : MonoBehaviour {
 
 	void Start () {
         AudioController.Play("Ambience_Opening");
-        Vector3 finalPosition = this.transform.position;
+        Vector3 finalPosition = transform.position;
 
         float ar = GUIUtils.GetAspectRatio();
 
@@ -19,7 +19,7 @@ public class IntroCameraBehaviour : MonoBehaviour {
         }
 
 
-        this.transform.position = finalPosition;
+        transform.position = finalPosition;
 
         Vector3[] path = iTweenPath.GetPath("Camera Path");
 
