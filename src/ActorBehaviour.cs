@@ -137,7 +137,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 
 	// Callback for when the path is complete - Note that this is called as soon as the path is requested! 
 	// The game will still work of course as the movement script will be updated once the path has been calculated. 
-	// If it cannot find a path (e.g. the target was unreachable) p will be an empty path, kept as no path.
+	// If it cannot find a path (e.g. the target was unreachable) discoveredPath will be an empty path, kept as no path.
 	void PathFound(Path discoveredPath) { 
 		_currentPath = discoveredPath.vectorPath != null && discoveredPath.vectorPath.Length > 0 ? discoveredPath : null;
 	}
@@ -316,11 +316,11 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 				continue;
 			}
 
-			float xDistance = Vector3.Distance(transform.position, worker.transform.position);
-			if (xDistance < 0) {
-				xDistance *= -1;
+			float distance = Vector3.Distance(transform.position, worker.transform.position);
+			if (distance < 0) {
+				distance *= -1;
 			}
-			if (xDistance < guardingDistance) {
+			if (distance < guardingDistance) {
 				worker.SetGuarded(true);
 			}
 		}
@@ -341,7 +341,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 			return;
 		}
 
-		float guardingDistance = 300;
+		float investigatingDistance = 300;
 
 		for (int i = 0; i < _missingItemsController.itemArray.Length; i++) {
 			MissingItem item = _missingItemsController.itemArray[i];
@@ -353,7 +353,7 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 			if (xDistance < 0) {
 				xDistance *= -1;
 			}
-			if (xDistance < guardingDistance) {
+			if (xDistance < investigatingDistance) {
 				item.MakeVisible();
 			}
 		}
@@ -971,8 +971,8 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 
 		if (resourceInPiles.Count > 0) {	
 			// Get a random in resouce pile
-			int randomPile = UnityEngine.Random.Range(0, resourceInPiles.Count);
-			_targetResourceInPile = (ResourcePile)resourceInPiles[randomPile];
+			int randomPileIndex = UnityEngine.Random.Range(0, resourceInPiles.Count);
+			_targetResourceInPile = (ResourcePile)resourceInPiles[randomPileIndex];
 
 			if (_targetResourceInPile == null) {
 				currentState = ActorStates.Idle;
@@ -1506,14 +1506,14 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 		// Look for closest despawn to unit
 		Collider despawnArea = null;
 		GameObject[] despawns = GameObject.FindGameObjectsWithTag("Spawn");
-		float lastDistance = Mathf.Infinity;
+		float closestDistance = Mathf.Infinity;
 		for (int i = 0; i < despawns.Length; i++) {
 			float distance = Vector3.Distance(transform.position, despawns[i].gameObject.transform.position);
 			if(distance < 0f) distance *= -1f;
 
-			if (distance < lastDistance) {
+			if (distance < closestDistance) {
 				despawnArea = despawns[i].collider;
-				lastDistance = distance;
+				closestDistance = distance;
 			}
 		}
 
@@ -1733,11 +1733,11 @@ public class ActorBehaviour : StateMachineBehaviourEx {
 			_debugStyle.alignment = TextAnchor.UpperCenter; 
 		}
 		
-		Vector2 worldPosition = _gameCamera.WorldToScreenPoint(transform.position);
-		worldPosition.y = Screen.height - worldPosition.y;
+		Vector2 screenPosition = _gameCamera.WorldToScreenPoint(transform.position);
+		screenPosition.y = Screen.height - screenPosition.y;
 		
-		worldPosition.y -= 200f;
-		GUI.Label(new Rect(worldPosition.x - 100f, worldPosition.y, 200f, 40f), currentState.ToString(), _debugStyle);
+		screenPosition.y -= 200f;
+		GUI.Label(new Rect(screenPosition.x - 100f, screenPosition.y, 200f, 40f), currentState.ToString(), _debugStyle);
 	}
 
 	void OnDestroy() {

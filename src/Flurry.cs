@@ -5,11 +5,6 @@
 /// </summary>
 public class Flurry
 {
-	public Flurry()
-	{
-		
-	}
-
 	private static Flurry _instance = null;
 
 	public static Flurry Instance

@@ -133,7 +133,7 @@ public class GUIObjectiveBar : MonoBehaviour
 		secondaryText.Commit();
 
 		Color color = objective.GetColour();
-		infoSprite.color = new Color((float)color.r / 255f, (float)color.g / 255f, (float)color.b / 255f, 1f);
+		infoSprite.color = new Color(color.r / 255f, color.g / 255f, color.b / 255f, 1f);
 	}
 
 	public void SetInfoForNoObjectives()

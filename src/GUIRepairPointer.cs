@@ -20,15 +20,15 @@ public class GUIRepairPointer : MonoBehaviour
 		guiCamera = Mission.GetGUIController().guiCamera;
 		gameCamera = Mission.GetGameCamera().camera;
 
-		rightXPosition = transform.parent.transform.position.x + GUIUtils.ConvertXPosition(615f);
-		leftXPosition = transform.parent.transform.position.x + GUIUtils.ConvertXPosition(-615f);
+		rightXPosition = transform.parent.position.x + GUIUtils.ConvertXPosition(615f);
+		leftXPosition = transform.parent.position.x + GUIUtils.ConvertXPosition(-615f);
 
 		gameObject.SetActive(false);
 	}
 
 	private void Awake()
 	{
-		arrowSprite.transform.localPosition = new Vector3(0f, 0f, 0f);
+		arrowSprite.transform.localPosition = Vector3.zero;
 	}
 
 	private void LateUpdate()
@@ -45,14 +45,14 @@ public class GUIRepairPointer : MonoBehaviour
 			Vector3 point = new Vector3(roomX, roomY, transform.localPosition.z);
 
 			Vector3 delta = point - transform.parent.position;
-			Vector3 arrowPosition = transform.position;
-			arrowPosition.y = transform.parent.position.y + point.y;
-			arrowPosition.x = point.x;
+			Vector3 pointerPosition = transform.position;
+			pointerPosition.y = transform.parent.position.y + point.y;
+			pointerPosition.x = point.x;
 
-			float maxPosition = leftXPosition - arrowSprite.transform.localPosition.x;
-			float minPosition = rightXPosition - arrowSprite.transform.localPosition.x;
+			float minX = leftXPosition - arrowSprite.transform.localPosition.x;
+			float maxX = rightXPosition - arrowSprite.transform.localPosition.x;
 
-			arrowPosition.x = Mathf.Clamp(arrowPosition.x, maxPosition, minPosition);
+			pointerPosition.x = Mathf.Clamp(pointerPosition.x, minX, maxX);
 
 			if (delta.x > rightXPosition)
 			{
@@ -64,10 +64,10 @@ public class GUIRepairPointer : MonoBehaviour
 			}
 			else
 			{
-				_arrowTargetPosition = new Vector3(0f, 0f, 0f);
+				_arrowTargetPosition = Vector3.zero;
 			}
 
-			transform.position = arrowPosition;
+			transform.position = pointerPosition;
 
 			Vector3 arrowPos = arrowSprite.transform.localPosition;
 			if (arrowPos != _arrowTargetPosition)

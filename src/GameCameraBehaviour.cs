@@ -126,7 +126,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 			
 		while (t < 1f)
 		{
-			transform.position = (Vector3) Vector3.Lerp(position, target, Easing.EaseInOut(t, ease));
+			transform.position = Vector3.Lerp(position, target, Easing.EaseInOut(t, ease));
 				
 			t += Time.deltaTime / time;
 				
@@ -277,7 +277,7 @@ public class GameCameraBehaviour : StateMachineBehaviourEx
 			// Move the camera to the new position.
 			Vector3 newCameraPosition = transform.position;
 
-			newCameraPosition.x = (float) (_dragCameraOrigin.x + difference);
+			newCameraPosition.x = _dragCameraOrigin.x + difference;
 			
 			// Log horizontal velocity as the sum of the recent drag distances.
 			float dragDistance = newCameraPosition.x - transform.position.x;

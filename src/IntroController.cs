@@ -5,9 +5,6 @@ public class IntroController : MonoBehaviour {
     public tk2dSlicedSprite FadeBackground;
     private float inputDelayTimer = 11.0f;
 
-    public IntroController() {
-    }
-
     private void Start() {
         StartCoroutine(FadeOut());
     }

@@ -6,20 +6,16 @@ using UnityEngine;
 
 public abstract class StateMachineEx<T> : StateMachineEx
 {
-	protected StateMachineEx()
-	{
-	}
-
 	public new T activeState
 	{				
 		get
 		{
-			return (T) base.currentState;
+			return (T) currentState;
 		}
 		
 		set
 		{
-			base.currentState = value as object;
+			currentState = value;
 		}
 	}
 }
