@@ -177,17 +177,17 @@ public class Building : MonoBehaviour
 		// Moves the root so the room's anchor lands on the first slot's anchor. A root at (0,0,0)
 		// with its anchor at (10,5,0) gives an offset of (-10,-5,0), so a first slot at
 		// (100,300,0) puts the root at (90,295,0).
-		Vector3 lastToAnchorOffset = newRoomGameObject.transform.position - newRoom.roomAnchorPoint.transform.position;
-		newRoomGameObject.transform.position = firstSlotPosition + lastToAnchorOffset;
+		Vector3 anchorToRootOffset = newRoomGameObject.transform.position - newRoom.roomAnchorPoint.transform.position;
+		newRoomGameObject.transform.position = firstSlotPosition + anchorToRootOffset;
 
 		// Only user placements above height 250 count toward BuildTwoStorey. The popup shows only
 		// when this call turns the achievement from incomplete to complete.
 		if(newRoomGameObject.transform.position.y > 250f && userPlacement)
 		{
-			bool achievementComplete = ProfileManager.Instance.GetAchievementComplete(AchievementType.BuildTwoStorey.ToString());
+			bool wasComplete = ProfileManager.Instance.GetAchievementComplete(AchievementType.BuildTwoStorey.ToString());
 			bool isComplete = ProfileManager.Instance.UpdateAchievementProgress(AchievementType.BuildTwoStorey.ToString(), true);
 			
-			if(!achievementComplete && isComplete)
+			if(!wasComplete && isComplete)
 			{
 				guiController.achievementPopup.Show("'Build A First Floor Room'", 
 				                                    AchievementType.BuildTwoStorey, false);
@@ -202,16 +202,15 @@ public class Building : MonoBehaviour
 	/// </summary>
 	public Room PurchaseRoomWithData(RoomData roomData)
 	{
-		GameObject rp = null;
-		rp = mission.GetRoomPrefabWithName(roomData.prefabName);
+		GameObject roomPrefab = mission.GetRoomPrefabWithName(roomData.prefabName);
 		
-		if(rp == null)
+		if(roomPrefab == null)
 		{
 			Debug.LogWarning("No Room Prefab found.");
 			return null;
 		}
 		
-		return AddRoomFromPrefab(rp, true);
+		return AddRoomFromPrefab(roomPrefab, true);
 	}
 	
 	/// <summary>

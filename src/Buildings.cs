@@ -93,10 +93,10 @@ public class Buildings : MonoBehaviour
 		// is tied to the moment the achievement first becomes complete.
 		if(full && mission.levelData.levelID != "Mission01")
 		{
-			bool achievementComplete = ProfileManager.Instance.GetAchievementComplete(AchievementType.FillAllRooms.ToString());
+			bool wasComplete = ProfileManager.Instance.GetAchievementComplete(AchievementType.FillAllRooms.ToString());
 			bool isComplete = ProfileManager.Instance.UpdateAchievementProgress(AchievementType.FillAllRooms.ToString(), true);
 			
-			if(!achievementComplete && isComplete)
+			if(!wasComplete && isComplete)
 			{
 				guiController.achievementPopup.Show("'Filled All Rooms In An Episode'", 
 				                                    AchievementType.FillAllRooms, false);

@@ -14,9 +14,9 @@ public class FindObjectsObjective : Objective {
 		// Activate the items matching the first object name
 		if (objectNamesToFind != null && objectNamesToFind.Length > 0) {
 			
-			string firstObjective =  objectNamesToFind[0];
+			string firstObjectName =  objectNamesToFind[0];
 			for (int i = 0; i < mission.missingItemController.itemArray.Length; i++) {
-				if(mission.missingItemController.itemArray[i].name.CompareTo(firstObjective) == 0) {
+				if(mission.missingItemController.itemArray[i].name.CompareTo(firstObjectName) == 0) {
 					mission.missingItemController.itemArray[i].gameObject.SetActive(true);
 				}
 			}
@@ -33,26 +33,23 @@ public class FindObjectsObjective : Objective {
 			
 			foundArray = new bool[objectNamesToFind.Length];
 			
-			int i2 = 0;
 			int objectiveIndex = 0;
 			// Get true/false for whether all objectives have been discovered
 			for (int i = 0; i < missingItemController.itemArray.Length; i++) {
 				
 				
-				string findObjective =  objectNamesToFind[objectiveIndex];
-				if(missingItemController.itemArray[i].name.CompareTo(findObjective) == 0) {
+				string objectName =  objectNamesToFind[objectiveIndex];
+				if(missingItemController.itemArray[i].name.CompareTo(objectName) == 0) {
 					
 					if (missingItemController.itemArray[i].collected == false) {
 						allFound = false; //If all the above don't match this fill fail
-						foundArray[i2] = false;
+						foundArray[objectiveIndex] = false;
 					} else {
-						foundArray[i2] = true;
+						foundArray[objectiveIndex] = true;
 					}
-					i2++; //To correctly iterate through the array
 					objectiveIndex++;
 					if (objectiveIndex >= objectNamesToFind.Length) {
 						objectiveIndex =  objectNamesToFind.Length-1;
-						i2 = objectiveIndex;
 					}
 					
 				}

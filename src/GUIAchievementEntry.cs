@@ -52,7 +52,7 @@ public class GUIAchievementEntry : MonoBehaviour {
     	string[] splitArray = Regex.Split(inputValue, @"_");
 	    //Split again between the bool and int
 	    int firstBracketIndex = splitArray[1].IndexOf('[') + 1;
-	    int firstBracketCount = splitArray[1].Length - (firstBracketIndex + 1);
-	    isComplete = System.Convert.ToBoolean(splitArray[1].Substring(firstBracketIndex, firstBracketCount));
+	    int valueLength = splitArray[1].Length - (firstBracketIndex + 1);
+	    isComplete = System.Convert.ToBoolean(splitArray[1].Substring(firstBracketIndex, valueLength));
     }
 }

@@ -16,7 +16,7 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	/// </summary>
 	public GameObject popupGameObject = null;
 	/// <summary>
-	/// Opened by showPopupWithDelay after a post completes; PopupOK hides it again.
+	/// Opened by showPostedConfirmation after a post completes; PopupOK hides it again.
 	/// </summary>
 	public GUIPopup confirmationPopup = null;
 
@@ -388,7 +388,7 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 
 		if(twitterHasCompleted)
 		{
-			showPopupWithDelay();
+			showPostedConfirmation();
 			twitterHasCompleted = false;
 		}
 	}
@@ -466,14 +466,14 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	{
 		isFacebook = true;
 
-		showPopupWithDelay();
+		showPostedConfirmation();
 	}
 
 	public void facebookCompletedCallback_ANDROID(string response)
 	{
 		isFacebook = true;
 
-		showPopupWithDelay();
+		showPostedConfirmation();
 	}
 	
 	/// <summary>
@@ -493,7 +493,7 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	{
 		isTwitter = true;
 
-		showPopupWithDelay();
+		showPostedConfirmation();
 	}
 
 	/// <summary>
@@ -540,9 +540,9 @@ public class GUIAchievementsPopup : StateMachineBehaviourEx
 	}
 	
 	/// <summary>
-	/// Opens the confirmation at once with a fixed title and message; no delay is applied here.
+	/// Opens the confirmation with a fixed title and message.
 	/// </summary>
-	void showPopupWithDelay()
+	void showPostedConfirmation()
 	{
 		confirmationPopup.ShowPopup("Success!",  "Your message has been posted!", gameObject);
 	}

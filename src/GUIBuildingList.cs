@@ -75,8 +75,8 @@ public class GUIBuildingList : GUIList
         displayedRoomCount = displayedRoomList.Count;
 
         // Update the list.
-        GUIRoomListEntry requiredSprite = null;
-        int requiredIndex = 0;
+        GUIRoomListEntry lastEntry = null;
+        int lastIndex = 0;
         for (int i = 0; i < entryArray.Length; ++i)
         {
             GUIRoomListEntry currentEntry = entryArray[i];
@@ -98,8 +98,8 @@ public class GUIBuildingList : GUIList
                     currentEntry.SetSelected(false);
                 }
 
-                requiredSprite = currentEntry;
-                requiredIndex = i;
+                lastEntry = currentEntry;
+                lastIndex = i;
             }
             else
             {
@@ -108,10 +108,10 @@ public class GUIBuildingList : GUIList
         }
 
         // Update the list for displayed entries.
-        if (requiredSprite != null)
+        if (lastEntry != null)
         {
-            bottomSprite.transform.localPosition = new Vector3(bottomSprite.transform.localPosition.x, requiredSprite.transform.localPosition.y - 238f, bottomSprite.transform.localPosition.z);
-            _maximumLocalPosition = requiredIndex * 200;
+            bottomSprite.transform.localPosition = new Vector3(bottomSprite.transform.localPosition.x, lastEntry.transform.localPosition.y - 238f, bottomSprite.transform.localPosition.z);
+            _maximumLocalPosition = lastIndex * 200;
             emptyEntry.SetActive(false);
         }
         else

@@ -74,13 +74,13 @@ public class GUIDialogue : StateMachineBehaviourEx
 
         //parse text asset
         var json = SimpleJSON.JSON.Parse(textAsset.text);
-        JSONNode currentValue = json["sequence"];
+        JSONNode sequence = json["sequence"];
 
         dialogueRoot.transform.localPosition = _dialogueOffPosition;
 
-        dialogueArray = new DialogueObject[currentValue.Childs.Count()];
+        dialogueArray = new DialogueObject[sequence.Childs.Count()];
         int dialogueIndex = 0;
-        foreach (JSONNode node in currentValue.Childs)
+        foreach (JSONNode node in sequence.Childs)
         {
             DialogueObject entry = new DialogueObject();
             entry.characterID = node["char_id"].Value.Trim();

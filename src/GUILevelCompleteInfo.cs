@@ -51,12 +51,12 @@ public class GUILevelCompleteInfo : MonoBehaviour
         bool wasAchievementComplete = false;
         bool didAchievementProgress = false;
         string achievementString = null;
-        AchievementType msgString = AchievementType.None;
+        AchievementType achievementType = AchievementType.None;
 
         if (mission.levelData.levelID == "Mission01")
         {
             socialTextString = "I've started my journey to become Master of Mint Street!";
-            msgString = AchievementType.CompleteEpisode01;
+            achievementType = AchievementType.CompleteEpisode01;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Apprentice");
             achievementString = AchievementType.CompleteEpisode01.ToString();
             achievementTextString = "'Completed Episode One'";
@@ -64,7 +64,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission02")
         {
             socialTextString = "Not even the plague can stop me minting the King's coins!";
-            msgString = AchievementType.CompleteEpisode02;
+            achievementType = AchievementType.CompleteEpisode02;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Melter");
             achievementString = AchievementType.CompleteEpisode02.ToString();
             achievementTextString = "'Completed Episode Two'";
@@ -72,7 +72,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission03")
         {
             socialTextString = "Episode Three!";
-            msgString = AchievementType.CompleteEpisode03;
+            achievementType = AchievementType.CompleteEpisode03;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Beater");
             achievementString = AchievementType.CompleteEpisode03.ToString();
             achievementTextString = "'Completed Episode Three'";
@@ -80,7 +80,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission04")
         {
             socialTextString = "Episode Four!";
-            msgString = AchievementType.CompleteEpisode04;
+            achievementType = AchievementType.CompleteEpisode04;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Blanker");
             achievementString = AchievementType.CompleteEpisode04.ToString();
             achievementTextString = "'Completed Episode Four'";
@@ -88,7 +88,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission05")
         {
             socialTextString = "Episode Five!";
-            msgString = AchievementType.CompleteEpisode05;
+            achievementType = AchievementType.CompleteEpisode05;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Coiner");
             achievementString = AchievementType.CompleteEpisode05.ToString();
             achievementTextString = "'Completed Episode Five'";
@@ -96,7 +96,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission06")
         {
             socialTextString = "Six!";
-            msgString = AchievementType.CompleteEpisode06;
+            achievementType = AchievementType.CompleteEpisode06;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Deputy_Warden");
             achievementString = AchievementType.CompleteEpisode06.ToString();
             achievementTextString = "'Completed Episode Six'";
@@ -104,7 +104,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission07")
         {
             socialTextString = "Seven!";
-            msgString = AchievementType.CompleteEpisode07;
+            achievementType = AchievementType.CompleteEpisode07;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Warden");
             achievementString = AchievementType.CompleteEpisode07.ToString();
             achievementTextString = "'Completed Episode Seven'";
@@ -112,7 +112,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission08")
         {
             socialTextString = "Eight!";
-            msgString = AchievementType.CompleteEpisode08;
+            achievementType = AchievementType.CompleteEpisode08;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Deputy_Master");
             achievementString = AchievementType.CompleteEpisode08.ToString();
             achievementTextString = "'Completed Episode Eight'";
@@ -120,7 +120,7 @@ public class GUILevelCompleteInfo : MonoBehaviour
         else if (mission.levelData.levelID == "Mission09")
         {
             socialTextString = "Nine!";
-            msgString = AchievementType.CompleteEpisode09;
+            achievementType = AchievementType.CompleteEpisode09;
             coinSprite.spriteId = coinSprite.GetSpriteIdByName("UI_Achievement_Master");
             achievementString = AchievementType.CompleteEpisode09.ToString();
             achievementTextString = "'Completed Episode Nine'";
@@ -132,10 +132,10 @@ public class GUILevelCompleteInfo : MonoBehaviour
 			didAchievementProgress = ProfileManager.Instance.UpdateAchievementProgress(achievementString, true);
 		}
 		
-		if(!wasAchievementComplete && didAchievementProgress && msgString != AchievementType.None)
+		if(!wasAchievementComplete && didAchievementProgress && achievementType != AchievementType.None)
 		{
 			GUIController controller = Mission.GetGUIController();
-			controller.achievementPopup.Show(achievementTextString, msgString, true);
+			controller.achievementPopup.Show(achievementTextString, achievementType, true);
 			Flurry.Instance.LogEvent("Achievement Unlocked: " + achievementTextString);
 		}
 

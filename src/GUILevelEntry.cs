@@ -42,7 +42,7 @@ public class GUILevelEntry : MonoBehaviour
 		}
 	}
 
-	public void GetLevelProgress()
+	public void ShowLevelProgress()
 	{
 		if(ProfileManager.Instance.ActiveProfile != null)
 		{

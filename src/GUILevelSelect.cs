@@ -16,7 +16,7 @@ public class GUILevelSelect : MonoBehaviour
 	{
 		foreach(GUILevelEntry entry in levelEntries)
 		{
-			entry.GetLevelProgress();
+			entry.ShowLevelProgress();
 		}
 	}
 }

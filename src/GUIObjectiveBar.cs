@@ -40,20 +40,20 @@ public class GUIObjectiveBar : MonoBehaviour
 
 	private void UpdateObjectives()
 	{
-		int num = 0;
-		bool flag = false;
+		int activeTabCount = 0;
+		bool hasActiveObjective = false;
 		for (int i = 0; i < mission.objectives.Length; i++)
 		{
 			Objective objective = mission.objectives[i];
 			if (objective.state == ObjectiveState.Active || objective.state == ObjectiveState.ReadyToCollect)
 			{
-				tabs[num].SetupForObjective(objective);
-				tabs[num].gameObject.SetActive(true);
-				flag = true;
-				num++;
+				tabs[activeTabCount].SetupForObjective(objective);
+				tabs[activeTabCount].gameObject.SetActive(true);
+				hasActiveObjective = true;
+				activeTabCount++;
 			}
 		}
-		for (int j = num; j < tabs.Length; j++)
+		for (int j = activeTabCount; j < tabs.Length; j++)
 		{
 			tabs[j].gameObject.SetActive(false);
 			tabs[j].objective = null;
@@ -62,11 +62,11 @@ public class GUIObjectiveBar : MonoBehaviour
 		{
 			selectedObjective = null;
 		}
-		if (flag)
+		if (hasActiveObjective)
 		{
 			if (selectedObjective == null)
 			{
-				SetSelectedTab(tabs[num - 1]);
+				SetSelectedTab(tabs[activeTabCount - 1]);
 			}
 			else
 			{

@@ -58,7 +58,7 @@ public class GUIObjectivesList : GUIList
 		tempObjectives.Sort(new ActiveComparer());
 
 		GUIObjectivesListEntry lastShowingEntry = null;
-		int maxRange = 0;
+		int lastShownIndex = 0;
 		for (int j = 0; j < entryArray.Length; j++)
 		{
 			GUIObjectivesListEntry listEntry = entryArray[j];
@@ -67,7 +67,7 @@ public class GUIObjectivesList : GUIList
 				listEntry.gameObject.SetActive(true);
 				listEntry.SetupForObjective(tempObjectives[j]);
 				lastShowingEntry = listEntry;
-				maxRange = j;
+				lastShownIndex = j;
 			}
 			else
 			{
@@ -77,7 +77,7 @@ public class GUIObjectivesList : GUIList
 		if (lastShowingEntry != null)
 		{
 			bottomSprite.transform.localPosition = new Vector3(bottomSprite.transform.localPosition.x, lastShowingEntry.transform.localPosition.y - 128f, bottomSprite.transform.localPosition.z);
-			_maximumLocalPosition = (float)maxRange * 200f;
+			_maximumLocalPosition = (float)lastShownIndex * 200f;
 			emptyEntry.SetActive(false);
 		}
 		else

@@ -20,8 +20,8 @@ public class GUIOptionMenu : StateMachineBehaviourEx
     private bool ConnectToTwitterPopup;
     private bool ConnectToFacebookPopup;
 
-    private AndroidTwitterManager _androidTwitterOperator = AndroidTwitterManager.Instance;
-    private FacebookOperator _facebookManager = FacebookOperator.Instance;
+    private AndroidTwitterManager _androidTwitterManager = AndroidTwitterManager.Instance;
+    private FacebookOperator _facebookOperator = FacebookOperator.Instance;
 
     private Vector3 _creditsOnPosition = new Vector3(0.0f, 40.0f, 15.0f);
     private Vector3 _creditsOffPosition = new Vector3(0.0f, -800.0f, 15.0f);
@@ -183,15 +183,15 @@ public class GUIOptionMenu : StateMachineBehaviourEx
         if (ConnectToTwitterPopup)
         {
             ConnectToTwitterPopup = false;
-            if (_androidTwitterOperator.LoggedIn == true)
+            if (_androidTwitterManager.LoggedIn == true)
             {
                 Debug.Log("loggin out");
-                _androidTwitterOperator.Logout();
+                _androidTwitterManager.Logout();
             }
             else
             {
                 Debug.Log("logging in");
-                _androidTwitterOperator.LoginFromMenu();
+                _androidTwitterManager.LoginFromMenu();
             }
             Debug.Log("OK twitter popup pressed");
         }

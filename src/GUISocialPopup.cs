@@ -5,8 +5,8 @@ public class GUISocialPopup : GUIPopup
     public tk2dSprite popupButtonSprite;
     public tk2dTextMesh popupButtonTextMesh;
 
-    private AndroidTwitterManager _androidTwitterOperator = AndroidTwitterManager.Instance;
-    private FacebookOperator _facebookManager = FacebookOperator.Instance;
+    private AndroidTwitterManager _androidTwitterManager = AndroidTwitterManager.Instance;
+    private FacebookOperator _facebookOperator = FacebookOperator.Instance;
         
     public void ValidateFacebookStatus()
     {
@@ -32,7 +32,7 @@ public class GUISocialPopup : GUIPopup
     {
         titleTextMesh.text = "Twitter";
 
-        if (_androidTwitterOperator.LoggedIn == false)
+        if (_androidTwitterManager.LoggedIn == false)
         {
             textTextMesh.text = "You are not currently signed in to Twitter via this application. Tap below to sign in.";
             popupButtonTextMesh.text = "Sign In";

@@ -11,9 +11,9 @@ public class IntroCameraBehaviour : MonoBehaviour {
         AudioController.Play("Ambience_Opening");
         Vector3 finalPosition = transform.position;
 
-        float ar = GUIUtils.GetAspectRatio();
+        float aspectRatio = GUIUtils.GetAspectRatio();
 
-        if (ar > 1.6f)
+        if (aspectRatio > 1.6f)
         {
             finalPosition.x += 5.0f;
         }

@@ -25,8 +25,8 @@ public class IntroController : MonoBehaviour {
     private IEnumerator FadeOut() {
         FadeBackground.color = new Color(1f, 1f, 1f, Mathf.Lerp(1f, 0f, Time.deltaTime));
         while (FadeBackground.color.a > 0f) {
-            float v = Mathf.Lerp(FadeBackground.color.a, 0f, Time.deltaTime);
-            FadeBackground.color = new Color(1f, 1f, 1f, v);
+            float alpha = Mathf.Lerp(FadeBackground.color.a, 0f, Time.deltaTime);
+            FadeBackground.color = new Color(1f, 1f, 1f, alpha);
             yield return null;
         }
     }

@@ -20,10 +20,10 @@ public class ResourcePile : MonoBehaviour
 
     void Start()
     {
-        string name = resourcePileData.name;
+        string dataName = resourcePileData.name;
         resourcePileData = Instantiate(resourcePileData) as ResourcePileData;
 
-        resourcePileData.name = name;
+        resourcePileData.name = dataName;
 
         if (topSpritePrefab != null)
         {
@@ -122,11 +122,11 @@ public class ResourcePile : MonoBehaviour
                     {
                         _tileSpriteArray[i].gameObject.SetActive(true);
 
-                        float Ypos = newYPosition;
-                        Ypos -= _topSprite.GetBounds().size.y * 0.5f;
-                        Ypos -= (_tileHeight * (i + 0.5f));
+                        float yPos = newYPosition;
+                        yPos -= _topSprite.GetBounds().size.y * 0.5f;
+                        yPos -= (_tileHeight * (i + 0.5f));
 
-                        _tileSpriteArray[i].gameObject.transform.localPosition = new Vector3(0.0f, Ypos, 0.0f);
+                        _tileSpriteArray[i].gameObject.transform.localPosition = new Vector3(0.0f, yPos, 0.0f);
                     }
                     else
                     {
