@@ -26,13 +26,11 @@ public class BuildRoomAtLocationObjective : Objective {
 	
 	public override string GetSecondaryText()
 	{
-		string text = string.Copy(secondaryText);
-		return text;
+		return string.Copy(secondaryText);
 	}
 	
 	public override string GetDescriptionText()
 	{
-		string text = descriptionText;
-		return text;
+		return descriptionText;
 	}
 }

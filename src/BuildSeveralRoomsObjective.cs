@@ -27,8 +27,7 @@ public class BuildSeveralRoomsObjective: Objective {
 		
 		previousBuiltCount = builtCount;
 		
-		bool allBuilt = previousBuiltCount >= numberToBuild;
-		return allBuilt;
+		return previousBuiltCount >= numberToBuild;
 	}
 	
 	public override string GetSecondaryText()
@@ -42,9 +41,7 @@ public class BuildSeveralRoomsObjective: Objective {
 	
 	public override string GetDescriptionText() {
 		
-		string text = descriptionText;
-		
-		return text;
+		return descriptionText;
 	}
 	
 	public override string GetNotificationText() {

@@ -42,9 +42,7 @@ public class ClearMintObjective : Objective {
 	
 	public override string GetDescriptionText() {
 		
-		string text = descriptionText;
-		
-		return text;
+		return descriptionText;
 	}
 	
 	public override string GetNotificationText() {

@@ -81,7 +81,6 @@ public class FindObjectsObjective : Objective {
 	
 	public override string GetDescriptionText()
 	{
-		string text = descriptionText;
-		return text;
+		return descriptionText;
 	}
 }

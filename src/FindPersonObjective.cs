@@ -20,7 +20,6 @@ public class FindPersonObjective : Objective {
 	
 	public override string GetDescriptionText()
 	{
-		string text = descriptionText;
-		return text;
+		return descriptionText;
 	}
 }

@@ -261,12 +261,12 @@ public class GUICharacterInfo : MonoBehaviour
             _mission.CoinsLost(25);
 
             // Achievement.
-            bool isComplete = false;
+            bool wasComplete = false;
             bool progressMade = false;
-            isComplete = ProfileManager.Instance.GetAchievementComplete((AchievementType.TipWorker).ToString());
+            wasComplete = ProfileManager.Instance.GetAchievementComplete((AchievementType.TipWorker).ToString());
             progressMade = ProfileManager.Instance.UpdateAchievementProgress((AchievementType.TipWorker).ToString(), true);
 
-            if (!isComplete && progressMade)
+            if (!wasComplete && progressMade)
             {
                 _guiController.achievementPopup.Show("'Tip A Labourer'", AchievementType.TipWorker, false);
             }

@@ -13,12 +13,11 @@ public class GUIChest : StateMachineBehaviourEx
     private float _closeDelayTimer = 0.5f;
     private float _closeDelayTime = 0.5f;
 	
-	IEnumerator Start()
+	void Start()
 	{
 		_defaultPosition = transform.localPosition;
         glowAnimatedSprite.gameObject.SetActive(false);
         currentState = GUIChestStates.Idle;
-		return null;
 	}
 	
 	public void Open()

@@ -26,7 +26,6 @@ public class GUICoin : MonoBehaviour
 	void Update () 
     {
         // Update velocity
-        Vector3 tempPosition = transform.localPosition;
         _velocity += _acceleration * Time.deltaTime;
         if (_velocity > _maxVelocity)
         {
@@ -35,7 +34,7 @@ public class GUICoin : MonoBehaviour
 
         // Update position.
         float deltaPosition = _velocity * Time.deltaTime;
-        Vector3 newPosition = tempPosition;
+        Vector3 newPosition = transform.localPosition;
         if (direction == GUICoinDirection.Down)
         {
             newPosition.y -= deltaPosition;

@@ -102,14 +102,12 @@ public class GUIController : StateMachineBehaviourEx
     private bool _exitTradeInfo;
 
     // Use this for initialization
-    IEnumerator Start () 
+    void Start () 
     {
         mission = Mission.GetMission();
         gameCamera = Mission.GetGameCamera();
         
         currentState = GUIStates.Default;
-        
-        return null;
     }
     
     /*
@@ -453,12 +451,9 @@ public class GUIController : StateMachineBehaviourEx
      */
     
     
-    public static IEnumerator EaseInOutGUI(GameObject gameObject, Vector3 targetPos, float time, EasingType ease ){
-        GameObject go = gameObject;
-        
+    public static IEnumerator EaseInOutGUI(GameObject go, Vector3 target, float time, EasingType ease ){
         float t = 0f;
         Vector3 pos = go.transform.localPosition;
-        Vector3 target = targetPos;
         
         while(t < 1.0){
             go.transform.localPosition = Vector3.Lerp(pos, target, Easing.EaseInOut(t, ease));

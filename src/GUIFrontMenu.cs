@@ -461,12 +461,10 @@ public class GUIFrontMenu : StateMachineBehaviourEx
 	//==========================================================
 	//						Functions
 	//==========================================================
-	public static IEnumerator EaseInOutGUI(GameObject gameObject, Vector3 targetPos, float time, EasingType ease)
+	public static IEnumerator EaseInOutGUI(GameObject go, Vector3 target, float time, EasingType ease)
 	{
-		GameObject go = gameObject;
 		float t = 0.0f;
 		Vector3 pos = go.transform.localPosition;
-		Vector3 target = targetPos;
 		while (t < 1.0f)
 		{
 			go.transform.localPosition = Vector3.Lerp(pos, target, Easing.EaseInOut(t, ease));

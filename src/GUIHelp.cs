@@ -22,6 +22,5 @@ public class GUIHelp : MonoBehaviour
 		}
 
 		gameObject.SetActive(true);
-		return;
 	}
 }

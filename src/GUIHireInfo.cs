@@ -31,7 +31,7 @@ public class GUIHireInfo : MonoBehaviour
 
     private bool _hireOnExit;
 
-    private IEnumerator Start () 
+    private void Start () 
     {
         _mission = Mission.GetMission();
         _guiController = Mission.GetGUIController();
@@ -39,8 +39,6 @@ public class GUIHireInfo : MonoBehaviour
 
         transform.localPosition = GUIUtils.GetDefaultRightPagePosition();
         hireDetailsGameObject.SetActive(false);
-
-        return null;
     }
 
     public void SetupForRoom(Room room, int slot)

@@ -13,39 +13,29 @@ public class GUIMainMenu : MonoBehaviour
 
 	private void continueButtonClicked()
 	{
-		if(frontMenu.ProfileSelected())
-		{
-		}
+		frontMenu.ProfileSelected();
 	}
 
 	private void levelSelectButtonClicked()
 	{
-		if(frontMenu.LevelSelectSelected())
-		{
-		}
+		frontMenu.LevelSelectSelected();
 	}
 
 	private void optionsButtonClicked()
 	{
-		if(frontMenu.OptionsMenuSelected())
-		{
-		}
+		frontMenu.OptionsMenuSelected();
 	}
 
 	private void achiButtonClicked()
 	{
-		if(frontMenu.AchievementSelected())
-		{
-		}
+		frontMenu.AchievementSelected();
 	}
 
 	private void switchProfileClicked()
 	{
 		if(frontMenu.currentState == GUIMainMenuStates.MainMenu)
 		{
-			if(frontMenu.ProfileSelected())
-			{
-			}
+			frontMenu.ProfileSelected();
 		}
 	}
 }

@@ -188,12 +188,10 @@ public class GUIOnSite : StateMachineBehaviourEx
         info.Commit();
     }
 
-    public static IEnumerator EaseInOutGUI(GameObject gameObject, Vector3 targetPos, float time, EasingType ease)
+    public static IEnumerator EaseInOutGUI(GameObject go, Vector3 target, float time, EasingType ease)
     {
-        var go = gameObject;
         var t = 0f;
         var pos = go.transform.localPosition;
-        var target = targetPos;
         while (t < 1f)
         {
             go.transform.localPosition = Vector3.Lerp(pos, target, Easing.EaseInOut(t, ease));

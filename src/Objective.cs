@@ -57,8 +57,7 @@ public class Objective: ScriptableObject {
 	}
 	
 	public bool CheckActivatable() {
-		bool activatable = true;
-		return activatable;
+		return true;
 	}
 	
 	#region Utils

@@ -96,8 +96,7 @@ public class SelectionController : MonoBehaviour {
             if (Physics.Raycast(ray, out hit, float.PositiveInfinity, layerMask))
             {
                 GameObject go = hit.collider.gameObject;
-                MissingItem mItem = go.GetComponent<MissingItem>();
-                return mItem;
+                return go.GetComponent<MissingItem>();
             }
         }
         return null;
@@ -113,8 +112,7 @@ public class SelectionController : MonoBehaviour {
             if (Physics.Raycast(ray, out hit, float.PositiveInfinity, layerMask))
             {
                 GameObject go = hit.collider.gameObject;
-                SelectableRoom sRoom = go.GetComponent<SelectableRoom>();
-                return sRoom;
+                return go.GetComponent<SelectableRoom>();
             }
         }
         return null;
@@ -154,8 +152,7 @@ public class SelectionController : MonoBehaviour {
             if (Physics.Raycast(ray, out hit, float.PositiveInfinity, layerMask))
             {
                 GameObject go = hit.collider.gameObject;
-                SelectableSlot slot = go.GetComponent<SelectableSlot>();
-                return slot;
+                return go.GetComponent<SelectableSlot>();
             }
         }
         return null;
