@@ -33,7 +33,7 @@ public class GUICharacterInfo : MonoBehaviour
         _selectionController = _mission.GetComponent<SelectionController>();
         _guiController = Mission.GetGUIController();
 
-        // Make the descriptionTextMesh very wide for wrapping.
+        // Make the descriptionValueText very wide for wrapping.
         descriptionValueText.formatting = true;
         descriptionValueText.wordWrapWidth = 20000 * 11;
         descriptionValueText.Commit();
